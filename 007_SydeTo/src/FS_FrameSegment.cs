@@ -1,0 +1,32 @@
+namespace SydeTo
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Field order sets the byte order in getBytes: five 4-byte fields give 20 bytes in sequential
+    /// layout.
+    /// </summary>
+    public struct FS_FrameSegment
+    {
+        public UInt32 pos;
+        public UInt32 posEnd;
+        public UInt32 srcPos;
+        public UInt32 srcPosEnd;
+        public int isBeginOfSlide;
+
+        public Byte[] getBytes()
+        {
+            Int32 size = Marshal.SizeOf(this);
+            Byte[] bytes = new Byte[size];
+            IntPtr ptr = Marshal.AllocHGlobal(size);
+
+            Marshal.StructureToPtr(this, ptr, true);
+            Marshal.Copy(ptr, bytes, 0, size);
+            Marshal.FreeHGlobal(ptr);
+
+            return bytes;
+        }
+    }
+
+}

@@ -1,0 +1,24 @@
+namespace Register.Properties
+{
+	using System.CodeDom.Compiler;
+	using System.Configuration;
+	using System.Runtime.CompilerServices;
+
+	[CompilerGenerated, GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
+	internal sealed class Settings : ApplicationSettingsBase
+	{
+		private static Settings defaultInstance = (Settings)ApplicationSettingsBase.Synchronized(new Settings());
+
+		public static Settings Default
+		{
+			get
+			{
+				return Settings.defaultInstance;
+			}
+		}
+
+		public Settings()
+		{
+		}
+	}
+}
