@@ -115,10 +115,20 @@ namespace PLAYERLib
 	[System.Runtime.InteropServices.TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IocxPlayer
 	{
+		[DispId(1)]
+		string Cursor { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(2)]
+		string FileName { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In, MarshalAs(UnmanagedType.BStr)] set; }
 		[DispId(3)]
 		void SetFile([In, MarshalAs(UnmanagedType.BStr)] string szFilename);
 		[DispId(4)]
 		void Stop();
+		[DispId(5)]
+		int DecodedFrameTime { get; }
+		[DispId(6)]
+		int DownloadProgress { get; }
+		[DispId(7)]
+		int ShowCursor { get; set; }
 		[DispId(8)]
 		[return: MarshalAs(UnmanagedType.BStr)]
 		string GetVersion();
@@ -136,6 +146,8 @@ namespace PLAYERLib
 		void EnterFullScreen();
 		[DispId(16)]
 		void LeaveFullScreen();
+		[DispId(17)]
+		int LoadingPercent { get; }
 		[DispId(18)]
 		void EnableLoadingStatus([In] int bEnable);
 		[DispId(19)]
@@ -154,6 +166,10 @@ namespace PLAYERLib
 		void Pause();
 		[DispId(28)]
 		void Resume();
+		[DispId(29)]
+		ushort Volume { get; set; }
+		[DispId(30)]
+		short Noise { get; set; }
 		[DispId(31)]
 		int VideoExist();
 		[DispId(32)]
@@ -162,6 +178,26 @@ namespace PLAYERLib
 		int GotoNextFrame();
 		[DispId(34)]
 		int GotoPrevFrame();
+		[DispId(35)]
+		int AutoStart { get; set; }
+		[DispId(36)]
+		int PlayState { get; }
+		[DispId(37)]
+		int FullScreen { get; }
+		[DispId(38)]
+		int isReady { get; }
+		[DispId(39)]
+		int ShowMenu { get; set; }
+		[DispId(40)]
+		string SRC { [return: MarshalAs(UnmanagedType.BStr)] get; [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+		[DispId(41)]
+		int uiMode { get; set; }
+		[DispId(42)]
+		int ByteRange { get; set; }
+		[DispId(43)]
+		int Speed { get; set; }
+		[DispId(44)]
+		int RealCursor { get; set; }
 		/// <summary>
 		/// pAudioSeg and pFrameSeg are passed by reference to a single byte, so callers pass the
 		/// first element of a buffer that must hold the counted segments.
@@ -177,6 +213,30 @@ namespace PLAYERLib
 		/// </summary>
 		[DispId(48)]
 		void SetAutoVideoWindow(int bEnable);
+		[DispId(49)]
+		void SetLanguage([In, MarshalAs(UnmanagedType.BStr)] string szLanguage);
+		[DispId(50)]
+		void SetBGMFile([In, MarshalAs(UnmanagedType.BStr)] string szBGMFilename, int nVolume, int nBitrate, int bRepeat);
+		[DispId(51)]
+		void DrawCurFrame(IntPtr hdc);
+		[DispId(52)]
+		void DrawCurCursor(IntPtr hdc);
+		[DispId(53)]
+		void GetFsPosition(int nFsPos, out int pnX, out int pnY, out int pnWidth, out int pnHeight);
+		[DispId(54)]
+		void GetFsSrcPosition(int nFsPos, out int pnX, out int pnY, out int pnWidth, out int pnHeight, out int pnSrcWidth, out int pnSrcHeight);
+		[DispId(55)]
+		void SetNoteBuffer([In, MarshalAs(UnmanagedType.BStr)] string szBuffer);
+		[DispId(56)]
+		void SetZoomBuffer([In, MarshalAs(UnmanagedType.BStr)] string szBuffer);
+		[DispId(57)]
+		void SetAudioNoiseSuppressionLevel(int nLevel);
+		[DispId(58)]
+		void DrawCurCursorEvent(IntPtr hdc);
+		[DispId(59)]
+		int CursorYellowBG { get; set; }
+		[DispId(60)]
+		int CursorRedBorder { get; set; }
 	}
 	/// <summary>
 	/// Dispatch-only source interface: the component invokes these by DispId, so the numbers, not
@@ -204,6 +264,20 @@ namespace PLAYERLib
 		void OnPlayStateChange([In] int nPlayState);
 		[DispId(10)]
 		void OnLeaveFullScreen();
+	}
+	[ComEventInterface(typeof(_IocxPlayerEvents), typeof(_IocxPlayerEvents_EventProvider))]
+	[TypeLibType(TypeLibTypeFlags.FHidden)]
+	[ComVisible(false)]
+	public interface _IocxPlayerEvents_Event
+	{
+		event _IocxPlayerEvents_OnMenuClickEventHandler OnMenuClick;
+		event _IocxPlayerEvents_OnDownloadFinishEventHandler OnDownloadFinish;
+		event _IocxPlayerEvents_OnSeekFinishEventHandler OnSeekFinish;
+		event _IocxPlayerEvents_OnLoadingFinishEventHandler OnLoadingFinish;
+		event _IocxPlayerEvents_OnDataFinishEventHandler OnDataFinish;
+		event _IocxPlayerEvents_OnCreateFinishEventHandler OnCreateFinish;
+		event _IocxPlayerEvents_OnPlayStateChangeEventHandler OnPlayStateChange;
+		event _IocxPlayerEvents_OnLeaveFullScreenEventHandler OnLeaveFullScreen;
 	}
 	/// <summary>
 	/// Delegates are not exposed to COM; they exist only for managed handlers.

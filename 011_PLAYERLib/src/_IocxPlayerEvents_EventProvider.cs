@@ -403,6 +403,15 @@ namespace PLAYERLib {
             }
         }
 
+        event _IocxPlayerEvents_OnMenuClickEventHandler _IocxPlayerEvents_Event.OnMenuClick { add { add_OnMenuClick(value); } remove { remove_OnMenuClick(value); } }
+        event _IocxPlayerEvents_OnDownloadFinishEventHandler _IocxPlayerEvents_Event.OnDownloadFinish { add { add_OnDownloadFinish(value); } remove { remove_OnDownloadFinish(value); } }
+        event _IocxPlayerEvents_OnSeekFinishEventHandler _IocxPlayerEvents_Event.OnSeekFinish { add { add_OnSeekFinish(value); } remove { remove_OnSeekFinish(value); } }
+        event _IocxPlayerEvents_OnLoadingFinishEventHandler _IocxPlayerEvents_Event.OnLoadingFinish { add { add_OnLoadingFinish(value); } remove { remove_OnLoadingFinish(value); } }
+        event _IocxPlayerEvents_OnDataFinishEventHandler _IocxPlayerEvents_Event.OnDataFinish { add { add_OnDataFinish(value); } remove { remove_OnDataFinish(value); } }
+        event _IocxPlayerEvents_OnCreateFinishEventHandler _IocxPlayerEvents_Event.OnCreateFinish { add { add_OnCreateFinish(value); } remove { remove_OnCreateFinish(value); } }
+        event _IocxPlayerEvents_OnPlayStateChangeEventHandler _IocxPlayerEvents_Event.OnPlayStateChange { add { add_OnPlayStateChange(value); } remove { remove_OnPlayStateChange(value); } }
+        event _IocxPlayerEvents_OnLeaveFullScreenEventHandler _IocxPlayerEvents_Event.OnLeaveFullScreen { add { add_OnLeaveFullScreen(value); } remove { remove_OnLeaveFullScreen(value); } }
+
         //////////////////////////////////////////////////
         // Constructor for the event-provider class
         public _IocxPlayerEvents_EventProvider(object container) {
@@ -415,7 +424,6 @@ namespace PLAYERLib {
         //////////////////////////////////////////////////
         // IDisposable interface implementation
         public void Dispose() {
-            Finalize();
             // Cleanup has already run through Finalize, so the finalizer is suppressed to keep it
             // from running a second time.
             System.GC.SuppressFinalize(this);
