@@ -49,6 +49,11 @@ namespace SydeTo
 
         public static bool IsExpired = false;
 
+        public static bool RegMp4
+        {
+            get { return Register.CheckRegMp4(); }
+        }
+
         public static int VKey;
         public static bool IsRecording = false;
         public static bool DoEncoding = false;
@@ -84,6 +89,9 @@ namespace SydeTo
         public const int WIN_VISTA_VERSION = 60;
         public const int WIN_XP_VERSION = 51;
         public const int WIN_2000_VERSION = 50;
+
+        public enum enumOsVer { enumWinVista = WIN_VISTA_VERSION }
+        public enum nWindowsVer { WIN_VISTA = WIN_VISTA_VERSION }
 
         public static ScreenInfo ScrnInfo;
 
@@ -150,6 +158,7 @@ namespace SydeTo
         public static bool gEncPassword = true;
 
         private const int WM_QUERYENDSESSION = 0x0011;
+        public const int WM_COPYDATA = WinApi.WM_COPYDATA;
 
         public static bool bManualApplyRes = false;
         public static bool bExitProgram = false;
@@ -615,6 +624,11 @@ namespace SydeTo
             return true;
         }
 
+        public static bool CheckDriveType_TcsuSpecialForMacVer(string projFolder)
+        {
+            return CheckDriveType_DalvadexSpecialForMacVer(projFolder);
+        }
+
         public static bool CheckDriveType_DalvadexSpecialForMacVer(string projFolder)
         {
             bool isOk = true;
@@ -794,7 +808,7 @@ namespace SydeTo
             return true;
         }
 
-        public static bool InitEncoder(float pptShowWindowLeft, float pptShowWindowTop, IntPtr pptHWnd)
+        public static bool InitEncoder(float pptShowWindowLeft = 0, float pptShowWindowTop = 0, IntPtr pptHWnd = default(IntPtr))
         {
             if (!CheckSystemEnv(pptShowWindowLeft, pptShowWindowTop, pptHWnd))
             {
@@ -2098,6 +2112,11 @@ namespace SydeTo
             fs2.Close();
             // Both reach -1 together only when every byte matched.
             return ((file1byte - file2byte) == 0);
+        }
+
+        public static void DoTcsuWant_64099(string strCursorFile, int nExportWidth, int nExportHeight)
+        {
+            DoDalvadexWant_64099(strCursorFile, nExportWidth, nExportHeight);
         }
 
         public static void DoDalvadexWant_64099(string strCursorFile, int nExportWidth, int nExportHeight)
@@ -3507,6 +3526,37 @@ namespace SydeTo
                 MessageBox.Show(msg);
                 Clipboard.SetText(msg);
             }
+        }
+    }
+
+    public delegate void HotkeyAction();
+    public delegate void SendPenOperationMessage(uint uMsg);
+    public delegate void SetVolumeAction(int nVol);
+    public delegate bool JudgingDelegate();
+
+    public struct ScreenInfo
+    {
+        public int maxWidth;
+        public int maxHeight;
+        public int rcmdWidth;
+        public int rcmdHeight;
+    }
+
+    public enum RecMode
+    {
+        FullScreen = 0,
+        rmWndRegion = 1,
+        rmWindow = 2,
+        Full = FullScreen,
+        rmFullScreen = FullScreen,
+        RECTANGLE = FullScreen
+    }
+
+    public static class FileSystem
+    {
+        public static void CopyFolder(string src, string dst, bool overwrite)
+        {
+            Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(src, dst, overwrite);
         }
     }
 }

@@ -441,7 +441,7 @@ namespace SydeTo
                 if (hexDate == "")
                 {
                     // Reports a date 100 days in the past, which is beyond the 30-day trial.
-                    if (Directory.Exists(GetRegINIPath()))
+                    if (File.Exists(GetRegINIPath()))
                     {
                         DateTime dtExpired = DateTime.Now.AddDays(-100);
                         dt = dtExpired.ToString("yyyy/M/d");

@@ -79,7 +79,7 @@ namespace SydeTo
             get { return GetTimespanInMs(); }
             set 
             {
-			    if ( value > m_nMaximum && value < m_nMinimum)
+			    if ( value > m_nMaximum || value < m_nMinimum)
 				    throw new ArgumentOutOfRangeException("TimespanInMs", "TimespanInMs out of range (" + m_nMinimum + " - " + m_nMaximum + ")");
 			    SetTimespanText(value);            
             }

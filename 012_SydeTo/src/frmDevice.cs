@@ -14,7 +14,10 @@ namespace SydeTo
 		{
 			FULL,
 			VIDEO_ONLY,
-			AUDIO_ONLY
+			AUDIO_ONLY,
+			SingleMonitor = FULL,
+			SingleCamera = VIDEO_ONLY,
+			SingleAudio = AUDIO_ONLY
 		}
 		private IContainer components;
 		private GroupBox frameVideoDevice;

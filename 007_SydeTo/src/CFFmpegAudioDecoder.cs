@@ -5,7 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SydeTo;
 
-namespace AdvEditor
+namespace SydeTo
 {
     class CFFmpegAudioDecoder
     {

@@ -1,0 +1,6 @@
+namespace SydeTo
+{
+    public class Lang : BasicUtility.Lang
+    {
+    }
+}
