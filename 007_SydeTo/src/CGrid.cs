@@ -644,7 +644,7 @@ namespace SydeTo
       public bool Remove(int nRow, string op = "remove")
       {
 
-         if (nRow > m_ListView.Items.Count)
+         if (nRow >= m_ListView.Items.Count)
             return false;
 
          int nFsRow = GetPrevFs(nRow);
