@@ -2061,7 +2061,7 @@ namespace SydeToPPT
                 return false;
             }
 
-            if (SydeTo.Global.InitEncoder(PresWn.Left, PresWn.Top) == false)
+            if (SydeTo.Global.InitEncoder(PresWn.Left, PresWn.Top, (IntPtr)PresWn.HWND) == false)
             {
                 return false;
             }

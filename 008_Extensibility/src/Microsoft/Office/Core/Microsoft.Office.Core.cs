@@ -83,6 +83,83 @@ namespace Microsoft.Office.Core
         CommandBar CommandBar { [return: MarshalAs(UnmanagedType.Interface)] [DispId(0x60050000)] get; }
     }
 
+    [ComImport, TypeIdentifier, Guid("000C0300-0000-0000-C000-000000000046")]
+    public interface _IMsoDispObj
+    {
+    }
+
+    [ComImport, TypeIdentifier, Guid("618736E0-3C3D-11CF-810C-00AA00389B71")]
+    public interface IAccessible
+    {
+    }
+
+    [ComImport, TypeIdentifier, Guid("000C0301-0000-0000-C000-000000000046")]
+    public interface _IMsoOleAccDispObj : IAccessible
+    {
+    }
+
+    /// <summary>
+    /// Index is a bar name such as "Standard"; ActiveMenuBar is the bar holding the menus.
+    /// </summary>
+    [ComImport, TypeIdentifier, Guid("000C0302-0000-0000-C000-000000000046")]
+    public interface CommandBars : _IMsoDispObj, System.Collections.IEnumerable
+    {
+        [DispId(0x60030001)]
+        CommandBar ActiveMenuBar { [return: MarshalAs(UnmanagedType.Interface)] [DispId(0x60030001)] get; }
+        [DispId(0)]
+        CommandBar this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [DispId(0)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
+
+    [ComImport, TypeIdentifier, Guid("000C030E-0000-0000-C000-000000000046")]
+    public interface _CommandBarButton : CommandBarControl, _IMsoOleAccDispObj, IAccessible
+    {
+        [DispId(0x60040003)]
+        string Caption { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x60040003)] get; [param: In, MarshalAs(UnmanagedType.BStr)] [DispId(0x60040003)] set; }
+        [DispId(0x60040009)]
+        bool Enabled { [DispId(0x60040009)] get; [param: In, MarshalAs(UnmanagedType.VariantBool)] [DispId(0x60040009)] set; }
+        [DispId(0x6004001A)]
+        string OnAction { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x6004001A)] get; [param: In, MarshalAs(UnmanagedType.BStr)] [DispId(0x6004001A)] set; }
+        [DispId(0x60040023)]
+        string Tag { [return: MarshalAs(UnmanagedType.BStr)] [DispId(0x60040023)] get; [param: In, MarshalAs(UnmanagedType.BStr)] [DispId(0x60040023)] set; }
+        [DispId(0x60040029)]
+        bool Visible { [DispId(0x60040029)] get; [param: In, MarshalAs(UnmanagedType.VariantBool)] [DispId(0x60040029)] set; }
+        /// <summary>
+        /// Takes the button face from the picture on the clipboard.
+        /// </summary>
+        [DispId(0x6005000B)]
+        void PasteFace();
+        [DispId(0x6005000F)]
+        MsoButtonStyle Style { [DispId(0x6005000F)] get; [param: In] [DispId(0x6005000F)] set; }
+    }
+
+    [ComVisible(false), TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core._CommandBarButtonEvents_Event")]
+    public interface _CommandBarButtonEvents_Event
+    {
+        event _CommandBarButtonEvents_ClickEventHandler Click;
+    }
+
+    [ComImport, TypeIdentifier, Guid("000C030E-0000-0000-C000-000000000046")]
+    public interface CommandBarButton : _CommandBarButton, _CommandBarButtonEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// Index is a property name such as "author"; a name the document lacks throws.
+    /// </summary>
+    [ComImport, TypeIdentifier, Guid("2DF8D04D-5BFA-101B-BDE5-00AA0044DE52")]
+    public interface DocumentProperties : _IMsoDispObj, System.Collections.IEnumerable
+    {
+        [DispId(0)]
+        DocumentProperty this[[In, MarshalAs(UnmanagedType.Struct)] object Index] { [DispId(0)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
+
+    [ComImport, TypeIdentifier, Guid("2DF8D04E-5BFA-101B-BDE5-00AA0044DE52")]
+    public interface DocumentProperty : _IMsoDispObj
+    {
+        [DispId(0)]
+        object Value { [return: MarshalAs(UnmanagedType.Struct)] [DispId(0)] get; [param: In, MarshalAs(UnmanagedType.Struct)] [DispId(0)] set; }
+    }
+
     [ComImport, TypeIdentifier, Guid("000C0395-0000-0000-C000-000000000046")]
     public interface IRibbonControl
     {
