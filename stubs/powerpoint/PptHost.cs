@@ -44,7 +44,7 @@ namespace PowerPointStandIn
         public PptHost(string path, string version)
         {
             Text = "PowerPoint (stand-in) - " + Path.GetFileName(path);
-            Size = new System.Drawing.Size(900, 560);
+            Size = new System.Drawing.Size(1110, 520);
             panelRibbon.Dock = DockStyle.Top;
             panelRibbon.AutoSize = true;
             lstSlides.Dock = DockStyle.Left;
@@ -105,13 +105,7 @@ namespace PowerPointStandIn
             doc.LoadXml(((IRibbonExtensibility)AddIn).GetCustomUI("Microsoft.PowerPoint.Presentation"));
             foreach (XmlElement group in doc.GetElementsByTagName("group"))
             {
-                GroupBox box = new GroupBox();
-                box.Text = group.GetAttribute("label");
-                box.AutoSize = true;
-                FlowLayoutPanel panel = new FlowLayoutPanel();
-                panel.Dock = DockStyle.Fill;
-                panel.AutoSize = true;
-                box.Controls.Add(panel);
+                FlowLayoutPanel panel = AddGroup(group.GetAttribute("label"));
                 foreach (XmlElement item in group.GetElementsByTagName("button"))
                 {
                     RibbonControl ctl = new RibbonControl(item.GetAttribute("id"));
@@ -122,7 +116,6 @@ namespace PowerPointStandIn
                         Callback(item.GetAttribute("getImage"), ctl);
                     }
                 }
-                panelRibbon.Controls.Add(box);
             }
             m_ribbon.Invalidated += id => RefreshRibbon();
             Callback(doc.DocumentElement.GetAttribute("onLoad"), m_ribbon);
@@ -151,19 +144,24 @@ namespace PowerPointStandIn
                 if (i < bars.MenuBar.Items.Count) items.AddRange(bars.MenuBar.Items[i].SubBar.Items);
                 if (i < items.Count) foreach (Ctl sub in items[i].SubBar.Items) if (!items.Contains(sub)) items.Add(sub);
             }
-            GroupBox box = new GroupBox();
-            box.Text = "Menu";
-            box.AutoSize = true;
-            FlowLayoutPanel panel = new FlowLayoutPanel();
-            panel.Dock = DockStyle.Fill;
-            panel.AutoSize = true;
-            box.Controls.Add(panel);
+            FlowLayoutPanel panel = AddGroup("Menu");
             foreach (Ctl ctl in items)
             {
                 if (ctl.SubBar.Items.Count == 0 && ctl.Visible)
                     AddButton(panel, ctl.Caption, ctl.DoClick);
             }
+        }
+
+        private FlowLayoutPanel AddGroup(string label)
+        {
+            GroupBox box = new GroupBox();
+            box.Text = label;
+            box.Size = new System.Drawing.Size(350, 125);
+            FlowLayoutPanel panel = new FlowLayoutPanel();
+            panel.Dock = DockStyle.Fill;
+            box.Controls.Add(panel);
             panelRibbon.Controls.Add(box);
+            return panel;
         }
 
         // As PowerPoint, a callback that throws is reported and the host goes on.
