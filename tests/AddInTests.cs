@@ -246,9 +246,9 @@ public class AddInTests : IDisposable
     {
         FsRegistry.SaveSetting("configure", "chkAutoRecord", "1");
         Connected();
-        m_app.AdvanceTime = 3;
         m_pres.SlideShowSettings.Run();
         Assert.True(Pump(() => Global.IsRecording));
+        m_app.Shows[0].UseTimings(2);
         Assert.True(Pump(() => m_app.Shows.Count == 0 && !Global.IsRecording, 30000));
         Assert.Equal(Titles, IndexTitles(Path.Combine(m_dir, "Talk.ecm")));
     }

@@ -176,11 +176,7 @@ namespace PowerPointStandIn
             KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) Exit(); else if (e.KeyCode == Keys.Right || e.KeyCode == Keys.Space || e.KeyCode == Keys.PageDown) Next(); };
             lTitle.Click += (s, e) => Next();
             tmrAdvance.Tick += (s, e) => Next();
-            if (pres.App.AdvanceTime > 0)
-            {
-                tmrAdvance.Interval = pres.App.AdvanceTime * 1000;
-                tmrAdvance.Enabled = true;
-            }
+            UseTimings(pres.App.AdvanceTime);
             Show();
             HWND = (int)Handle;
         }
@@ -203,6 +199,17 @@ namespace PowerPointStandIn
         {
             get { if (m_bDone) throw new System.Runtime.InteropServices.COMException("The show has ended."); return PpSlideShowState.ppSlideShowRunning; }
             set { }
+        }
+
+        // Advances every nSeconds seconds (0: by hand only).
+        public void UseTimings(int nSeconds)
+        {
+            tmrAdvance.Enabled = false;
+            if (nSeconds > 0)
+            {
+                tmrAdvance.Interval = nSeconds * 1000;
+                tmrAdvance.Enabled = true;
+            }
         }
 
         public void GotoSlide(int Index, MsoTriState ResetSlide = MsoTriState.msoFalse)

@@ -59,7 +59,7 @@ namespace PowerPointStandIn
             CheckBox chkTimings = new CheckBox();
             chkTimings.Text = "Use timings (3 s)";
             chkTimings.AutoSize = true;
-            chkTimings.CheckedChanged += (s, e) => App.AdvanceTime = chkTimings.Checked ? 3 : 0;
+            chkTimings.CheckedChanged += (s, e) => { App.AdvanceTime = chkTimings.Checked ? 3 : 0; if (App.Shows.Count > 0) App.Shows[0].UseTimings(App.AdvanceTime); };
             panelShow.Controls.Add(chkTimings);
             Controls.AddRange(new Control[] { panelShow, lstSlides, panelRibbon, lStatus });
 
