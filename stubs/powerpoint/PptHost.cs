@@ -28,6 +28,7 @@ namespace PowerPointStandIn
         private FlowLayoutPanel panelRibbon = new FlowLayoutPanel();
         private ListBox lstSlides = new ListBox();
         private Label lStatus = new Label();
+        private string m_strError = "";
 
         [STAThread]
         static void Main(string[] args)
@@ -173,7 +174,7 @@ namespace PowerPointStandIn
             }
             catch (TargetInvocationException e)
             {
-                lStatus.Text = name + ": " + e.InnerException.Message;
+                m_strError = name + ": " + e.InnerException.GetType().Name + ": " + e.InnerException.Message;
                 return null;
             }
         }
@@ -216,7 +217,7 @@ namespace PowerPointStandIn
             string s = "Recording: " + (SydeTo.Global.IsRecording ? "yes, " + SydeTo.Global.Fsp.IndexList.Count + " index(es)" : "no");
             if (App.Shows.Count > 0)
                 s += " | show at slide " + App.Shows[0].CurrentShowPosition + ", pointer " + App.Shows[0].PointerType + ", colour " + App.Shows[0].RGB.ToString("X6");
-            return s;
+            return s + "\n" + m_strError;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
