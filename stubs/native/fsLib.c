@@ -260,16 +260,20 @@ EXPORT int GenerateEmptyProject(const wchar16 *projectFileName)
     return r;
 }
 
-/* Not readable counts as not empty, so the format checks that follow report it. */
+/* A missing file is empty (NewProject opens a path not yet made). A file there but not readable
+ * counts as not empty, so the format checks that follow report it. */
 EXPORT int IsEmptyProject(const wchar16 *projectFileName)
 {
+    char *p = w2path(projectFileName);
     ecm e;
     int r;
 
-    if (load(projectFileName, &e))
-        return 0;
-    r = (e.version >> 8) == (ECM_EMPTY_VERSION >> 8);
+    if (ecm_load(p, &e, 0))
+        r = !file_exists(p);
+    else
+        r = (e.version >> 8) == (ECM_EMPTY_VERSION >> 8);
     ecm_free(&e);
+    free(p);
     return r;
 }
 
