@@ -3,6 +3,7 @@ using System.Reflection;
 using BasicUtility;
 using Xunit;
 
+[Collection("Suite")]
 public class BasicUtilityTests
 {
     [Fact]
