@@ -182,7 +182,7 @@ namespace AdvEditor
 
             if (Global.SetDeviceFromReg(true) < 0)
             {
-                MessageBox.Show("frmConfig", "msgNoAudio");
+                MessageBox.Show(Lang.GetResource("frmConfig", "msgNoAudio", ""));
                 f1.Close();
                 return;
             }
@@ -634,7 +634,7 @@ namespace AdvEditor
             );
 
             // photoFile
-            picVideo.Load(Global.ProjectFolder + "\\" + m_fsp1.PhotoFile);
+            picVideo.Load(Path.Combine(Global.ProjectFolder, m_fsp1.PhotoFile));
 
             // init Slides
             Global.TopicSN = m_List.Rows();
@@ -1262,14 +1262,7 @@ namespace AdvEditor
                 cmdPlay.PerformClick();
             }
 
-            int nDstPos = m_List.SliderPosToFsPos(m_List.m_nCurrIndex, e.SeekPos);
-            // Rounds up to the next multiple of 64 (1000 becomes 1024), while the other seek paths
-            // round down.
-            if (nDstPos % 64 != 0)
-            {
-                nDstPos = nDstPos + 64 - nDstPos % 64;
-            }
-            fsSeekTo(nDstPos);
+            SeekOnMouseUp(e.SeekPos);
         }
 
         public void SetPosInfo(int nMs)
@@ -1392,6 +1385,7 @@ namespace AdvEditor
                 {
                     case DialogResult.Cancel:
                         e.Cancel = true;
+                        m_bUnloading = false;
                         return;
                     case DialogResult.Yes:
                         ToolbarSave.PerformClick();

@@ -260,14 +260,15 @@ EXPORT int GenerateEmptyProject(const wchar16 *projectFileName)
     return r;
 }
 
-/* Not readable counts as not empty, so the format checks that follow report it. */
+/* A file that cannot be opened is a new project (empty); not a container counts as not empty, so
+ * the format checks that follow report it. */
 EXPORT int IsEmptyProject(const wchar16 *projectFileName)
 {
     ecm e;
     int r;
 
-    if (load(projectFileName, &e))
-        return 0;
+    if ((r = load(projectFileName, &e)))
+        return r == -1;
     r = (e.version >> 8) == (ECM_EMPTY_VERSION >> 8);
     ecm_free(&e);
     return r;
@@ -609,15 +610,19 @@ EXPORT int TryFixBySegment(const wchar16 *strSrc, const wchar16 *strDst, int nSr
 EXPORT int IsTryFixBySegmentFinish(void) { return 1; }
 EXPORT void CloseTryFixBySegmentThread(void) {}
 
-/* The editor's audio recording: starts the clock; CloseAudioDevice writes the .fsa. */
+/* The editor's audio recording: StartRecordAudio starts the clock; CloseAudioDevice writes the
+ * .fsa (nothing when no recording was started). */
 EXPORT int CheckAudioDevice(const wchar16 *lpBuffer, const wchar16 *strOutfile, int nBitrate)
 {
     free(m_recFsa);
     m_recFsa = w2path(strOutfile);
     m_recKbps = nBitrate;
-    m_recStart = now_ms();
+    m_recStart = 0;
     return 1;
 }
+
+EXPORT int StartRecordAudio(void) { m_recStart = now_ms(); return 1; }
+EXPORT int StopRecordAudio(void) { return 1; }
 
 EXPORT int CloseAudioDevice(void)
 {
