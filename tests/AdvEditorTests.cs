@@ -159,6 +159,8 @@ public class AdvEditorTests
     private static List<string> Run(string[] args, Action<frmAdvEditor> steps, Func<Form, bool> answer = null)
     {
         List<string> shown = new List<string>();
+        // The installed strings (another test may have loaded its own).
+        BasicUtility.Lang.Init(Path.Combine(Path.GetDirectoryName(typeof(BasicUtility.Lang).Assembly.Location), "res.xml"));
         OnUiThread(() =>
         {
             Exception failure = null;
@@ -228,6 +230,56 @@ public class AdvEditorTests
         return shown;
     }
 
+    private static Func<Form, bool> OpenFile(string path)
+    {
+        return f =>
+        {
+            if (f.GetType().Name != "DialogForm")
+            {
+                return false;
+            }
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            f.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            return true;
+        };
+    }
+
+    private static Func<Form, bool> Reply(string text, DialogResult result)
+    {
+        return f =>
+        {
+            FieldInfo fi = f.GetType().GetField("msgbox_text", Any);
+            if (fi == null || !((string)fi.GetValue(f)).Contains(text))
+            {
+                return false;
+            }
+            f.DialogResult = result;
+            return true;
+        };
+    }
+
+    private static void SelectTrack(frmAdvEditor ed, int n)
+    {
+        Call(ed, "panelTrackHeader_Click", Get<Panel>(ed, "panelTrackHeader" + (n + 1)), EventArgs.Empty);
+    }
+
+    /// <summary>
+    /// Splits slide 1's Track1 segment at nAt ms and cuts the part after it: slide 1 then ends there.
+    /// </summary>
+    private static void SplitAndCut(frmAdvEditor ed, int nAt)
+    {
+        Call(ed, "SeekOnMouseUp", nAt);
+        Settle(ed);
+        SelectTrack(ed, 0);
+        Click(ed, "mnuSplit_Click");
+        Assert.Equal(new[] { 0, nAt }, Track(ed, 0).m_Item.Where(x => x.m_nSlideIndex == 0).Select(x => x.pos).ToArray());
+        Assert.True(Track(ed, 0).m_Item[1].Selected);
+        Click(ed, "mnuRemove_Click");
+        Settle(ed);
+        Assert.Equal(nAt, Slides(ed).GetLen(0));
+        Assert.Equal(nAt, Slides(ed).GetPos(1));
+    }
+
     [Fact]
     public void OpensFromCommandLineAndKeepsTheEditorHeartbeat()
     {
@@ -244,5 +296,247 @@ public class AdvEditorTests
         });
         Assert.False(Directory.Exists(folder));
         Assert.False(Global.IsEditorTouching());
+    }
+
+    [Fact]
+    public void OpensThroughTheProjectChooser()
+    {
+        string ecm = Recorded();
+        bool clicked = false;
+        Func<Form, bool> pick = OpenFile(ecm);
+        Run(new string[0], ed =>
+        {
+            Assert.Equal(ecm, Global.SingleProjectFile);
+            Assert.Equal(2, Get<CGrid>(ed, "m_List").Rows());
+        }, f =>
+        {
+            if (f is frmNewProject && !clicked)
+            {
+                clicked = true;
+                f.BeginInvoke((Action)(() => Call(f, "imgOpenBtn_MouseUp", f, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0))));
+                return true;
+            }
+            return pick(f);
+        });
+        Assert.True(clicked);
+    }
+
+    [Fact]
+    public void RefusesADriveItCannotEditAndAFileThatFailsVerification()
+    {
+        // A network path (\\tmp\... is /tmp/... here) is a drive the editor cannot edit.
+        string unc = @"\\" + Recorded().TrimStart('/').Replace('/', '\\');
+        List<string> shown = Run(new[] { unc }, ed => Assert.True(false, "editor opened"));
+        Assert.Contains(shown, m => m.Contains(Lang.GetResource("frmMainBar", "msgDriveType", "")));
+
+        string bad = Path.Combine(NewFolder(), "bad.ecm");
+        File.WriteAllText(bad, "not a project");
+        shown = Run(new[] { bad }, ed => Assert.True(false, "editor opened"));
+        Assert.Equal(Lang.GetResource("frmCommon", "msgVerifyProjectErr", ""), shown.Last());
+    }
+
+    [Fact]
+    public void PlaysSeeksSplitsCutsAndUndoes()
+    {
+        Run(new[] { Recorded() }, ed =>
+        {
+            AxocxPlayer player = Player(ed);
+            int nLen0 = Slides(ed).GetLen(0);
+            Click(ed, "cmdPlay_Click");
+            Assert.Equal(1, player.PlayState);
+            Pump(300);
+            Click(ed, "cmdPlay_Click");
+            Assert.Equal(2, player.PlayState);
+            Assert.InRange(player.GetPos(), 250, nLen0);
+            Click(ed, "cmdStop_Click");
+            Settle(ed);
+            Assert.Equal(0, player.PlayState);
+            Assert.Equal(0, player.GetPos());
+
+            // The timeline: half of the slide, snapped down to 64 ms.
+            Get<FsAdvProgCtrl>(ed, "ProgCtrl").value = 0.5f;
+            Click(ed, "fsAdvProgCtrl_ValueChange");
+            Settle(ed);
+            Assert.Equal(nLen0 / 2 - nLen0 / 2 % 64, player.GetPos());
+
+            SplitAndCut(ed, 768);
+            // Every Track1 segment of a slide cannot go.
+            SelectTrack(ed, 0);
+            Click(ed, "mnuRemove_Click");
+            Assert.Single(Track(ed, 0).m_Item);
+
+            // The set-position dialog seeks in the edited slide 2: 320 ms after its new start.
+            Click(ed, "cmdNext_Click");
+            Settle(ed);
+            Assert.Equal(768, player.GetPos());
+            Click(ed, "lPlayInfo_Click");
+            frmSetPos setPos = Get<frmSetPos>(ed, "m_frmSetPos");
+            setPos.Timespan = 320;
+            Call(setPos, "cmdSet_Click", setPos, EventArgs.Empty);
+            Settle(ed);
+            Assert.Equal(768 + 320, player.GetPos());
+
+            // Undo gives back the cut and then the split (Ctrl+Z too), redo splits again.
+            Click(ed, "cmdPrev_Click");
+            Settle(ed);
+            Click(ed, "ToolbarUndo_Click");
+            Settle(ed);
+            Assert.Equal(nLen0, Slides(ed).GetPos(1));
+            Assert.Equal(2, Track(ed, 0).m_Item.Count(x => x.m_nSlideIndex == 0));
+            Call(ed, "frmAdvEditor_KeyDown", ed, new KeyEventArgs(Keys.Control | Keys.Z));
+            Settle(ed);
+            Assert.Equal(1, Track(ed, 0).m_Item.Count(x => x.m_nSlideIndex == 0));
+            Assert.False(Get<CHistory>(ed, "m_History").CanUndo());
+            Click(ed, "ToolbarRedo_Click");
+            Settle(ed);
+            Assert.Equal(new[] { 0, 768 }, Track(ed, 0).m_Item.Where(x => x.m_nSlideIndex == 0).Select(x => x.pos).ToArray());
+        });
+    }
+
+    [Fact]
+    public void ImportsAudioThenZoomsDragsSetsVolumeAndDeletes()
+    {
+        string mp3 = Path.Combine(NewFolder(), "voice.mp3");
+        Process.Start(new ProcessStartInfo("ffmpeg", "-v quiet -f lavfi -i sine=duration=120 -ac 1 \"" + mp3 + "\"") { UseShellExecute = false }).WaitForExit();
+        Assert.True(File.Exists(mp3));
+        Func<Form, bool> pick = OpenFile(mp3);
+        Run(new[] { Recorded() }, ed =>
+        {
+            int nLen0 = Slides(ed).GetLen(0);
+            Click(ed, "cmdImportAudio_Click");
+            Settle(ed);
+            FsWaveSegment seg = Track(ed, 1).m_Item.Single();
+            Assert.EndsWith("voice.mp3.fsa", seg.m_strSrcFile);
+            Assert.InRange(seg.Duration, 119000, 121000);
+            Assert.Equal(seg.posEnd, Slides(ed).GetEnd(0));
+            Assert.True(seg.Selected);
+
+            // 120 s is wider than the track panel: zoom out halves it, zoom in gives it back.
+            Click(ed, "cmdZoomOut_Click");
+            Assert.Equal(2, Get<List<int>>(ed, "m_listSlideZoomOutRations")[0]);
+            Click(ed, "cmdZoomIn_Click");
+            Assert.Equal(1, Get<List<int>>(ed, "m_listSlideZoomOutRations")[0]);
+
+            // Dragged 10 px right: 640 ms later; undone.
+            Call(ed, "waveSeg_OnCanvasMouseDown", seg, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Call(ed, "waveSeg_OnCanvasMouseMove", seg, new MouseEventArgs(MouseButtons.Left, 0, 15, 5, 0));
+            Call(ed, "waveSeg_OnCanvasMouseUp", seg, new MouseEventArgs(MouseButtons.Left, 1, 15, 5, 0));
+            Settle(ed);
+            Assert.Equal(640, seg.pos);
+            Click(ed, "ToolbarUndo_Click");
+            Settle(ed);
+            Assert.Equal(0, Track(ed, 1).m_Item.Single().pos);
+
+            seg = Track(ed, 1).m_Item.Single();
+            SelectTrack(ed, 1);
+            Click(ed, "cmdVolUp_Click");
+            Settle(ed);
+            Assert.Equal(125, seg.m_nVolPercent);
+            Click(ed, "cmdVolDown_Click");
+            Settle(ed);
+            Assert.Equal(100, seg.m_nVolPercent);
+            Click(ed, "mnuSetVol_Click");
+            Settle(ed);
+            Assert.Equal(60, seg.m_nVolPercent);
+
+            Click(ed, "mnuRemove_Click");
+            Settle(ed);
+            Assert.Empty(Track(ed, 1).m_Item);
+            Assert.Equal(nLen0, Slides(ed).GetLen(0));
+        }, f =>
+        {
+            if (f is frmSetVol)
+            {
+                Call(Get<object>(f, "VolUpDown"), "SetVolume", 60);
+                Call(f, "cmdSet_Click", f, EventArgs.Empty);
+                return true;
+            }
+            return pick(f);
+        });
+    }
+
+    [Fact]
+    public void RecordsNarrationOntoTrack2()
+    {
+        int clicks = 0;
+        Stopwatch sw = new Stopwatch();
+        Run(new[] { Recorded() }, ed =>
+        {
+            Click(ed, "cmdRecAudio_Click");
+            Settle(ed);
+            FsWaveSegment seg = Track(ed, 1).m_Item.Single();
+            Assert.EndsWith("Rec(0).fsa", seg.m_strSrcFile);
+            Assert.Equal(0, seg.pos);
+            Assert.InRange(seg.Duration, 900, 1500);
+        }, f =>
+        {
+            frmRecAudio rec = f as frmRecAudio;
+            if (rec == null)
+            {
+                return false;
+            }
+            // Rec, then Stop a second later.
+            if (clicks == 0 || (clicks == 1 && sw.ElapsedMilliseconds > 1000))
+            {
+                clicks++;
+                sw.Restart();
+                rec.BeginInvoke((Action)Get<Button>(rec, "cmdRec").PerformClick);
+            }
+            return true;
+        });
+        Assert.Equal(2, clicks);
+    }
+
+    [Fact]
+    public void SavesTheEditIntoTheProjectAndAsksAtClose()
+    {
+        string ecm = Recorded();
+        FsApi.SetFreeTag(ecm);
+        bool cancelled = false;
+        int nPos1 = 0, nDuration = 0;
+        Run(new[] { ecm }, ed =>
+        {
+            nPos1 = Slides(ed).GetPos(1);
+            nDuration = Slides(ed).Duration;
+            SplitAndCut(ed, 1024);
+
+            // Cancel at the close question keeps the editor, and its next save reloads the slide.
+            ed.Close();
+            Assert.True(cancelled);
+            Assert.False(ed.IsDisposed);
+            Click(ed, "ToolbarSave_Click");
+            Settle(ed);
+            Assert.False(Get<CHistory>(ed, "m_History").CanUndo());
+            Assert.Single(Track(ed, 0).m_Item);
+            Assert.Equal(nDuration - nPos1 + 1024, FsApi.GetLength(ecm));
+
+            // Yes at the close question saves the next edit.
+            SplitAndCut(ed, 512);
+        }, f =>
+        {
+            string msgIsSave = Lang.GetResource("frmAdvEditor", "msgIsSave", "");
+            if (!cancelled && Reply(msgIsSave, DialogResult.Cancel)(f))
+            {
+                cancelled = true;
+                return true;
+            }
+            return cancelled && Reply(msgIsSave, DialogResult.Yes)(f);
+        });
+
+        // Slide 2 now starts at 512: its note, zoom and quiz moved with it, the free tag stays.
+        int nDiff = nPos1 - 512;
+        Assert.Equal(nDuration - nDiff, FsApi.GetLength(ecm));
+        Assert.Equal(1, FsApi.GetFreeTag(ecm));
+        string dir = NewFolder();
+        string fsp = Path.Combine(dir, "project.fsp");
+        FsApi.GetExtendDataFromProject(ecm, fsp, Path.Combine(dir, "c.gif"), Path.Combine(dir, "p.gif"), Path.Combine(dir, "i.txt"), Path.Combine(dir, "b.fsa"), Path.Combine(dir, "images"));
+        ProjectFsp saved = new ProjectFsp();
+        Assert.True(saved.Load(fsp, false, "project/"));
+        Assert.Equal(nDuration - nDiff, saved.Duration);
+        Assert.Equal(512, saved.IndexList[1].Pos);
+        XmlElement note = (XmlElement)saved.XmlDoc.SelectSingleNode("sydeto/project/note/item");
+        Assert.Equal(new[] { 612, 1412 }, new[] { note.GetAttribute("start"), note.GetAttribute("end") }.Select(int.Parse).ToArray());
+        Assert.Equal(812, saved.ZoomList.Single().nTime);
+        Assert.Equal("1012", ((XmlElement)saved.XmlDoc.SelectSingleNode("sydeto/project/quiz/item")).GetAttribute("time"));
     }
 }

@@ -400,6 +400,8 @@ namespace SydeTo
             bool r = Project.OpenProject(newProj);
             if (r == true)
             {
+                // Mono closes no disabled form.
+                Enabled = true;
                 Close();
             }
             else
