@@ -613,15 +613,19 @@ EXPORT int TryFixBySegment(const wchar16 *strSrc, const wchar16 *strDst, int nSr
 EXPORT int IsTryFixBySegmentFinish(void) { return 1; }
 EXPORT void CloseTryFixBySegmentThread(void) {}
 
-/* The editor's audio recording: starts the clock; CloseAudioDevice writes the .fsa. */
+/* The editor's audio recording: StartRecordAudio starts the clock; CloseAudioDevice writes the
+ * .fsa (nothing when no recording was started). */
 EXPORT int CheckAudioDevice(const wchar16 *lpBuffer, const wchar16 *strOutfile, int nBitrate)
 {
     free(m_recFsa);
     m_recFsa = w2path(strOutfile);
     m_recKbps = nBitrate;
-    m_recStart = now_ms();
+    m_recStart = 0;
     return 1;
 }
+
+EXPORT int StartRecordAudio(void) { m_recStart = now_ms(); return 1; }
+EXPORT int StopRecordAudio(void) { return 1; }
 
 EXPORT int CloseAudioDevice(void)
 {
