@@ -61,6 +61,11 @@ public class AddInTests : IDisposable
         }
         m_tmrDialogs.Enabled = false;
         SydeTo.Register.WriteRegINI("DateP5", m_dateP5);
+        // The add-in's hand-offs stay in Global after it unloads: the other tests run as DalvoTro does.
+        Global.Recorder = null;
+        Global.F12Stop = Global.LMB_Drawing = null;
+        Global.SendPenOp = null;
+        Global.IsSlideShowRunning = null;
     }
 
     // Install date days ago: 0 is a fresh 30-day trial, 40 an expired one.
