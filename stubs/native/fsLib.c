@@ -260,14 +260,15 @@ EXPORT int GenerateEmptyProject(const wchar16 *projectFileName)
     return r;
 }
 
-/* Not readable counts as not empty, so the format checks that follow report it. */
+/* A missing file is a new project, empty; not readable counts as not empty, so the format checks
+ * that follow report it. */
 EXPORT int IsEmptyProject(const wchar16 *projectFileName)
 {
     ecm e;
-    int r;
+    int r = load(projectFileName, &e);
 
-    if (load(projectFileName, &e))
-        return 0;
+    if (r)
+        return r == -1;
     r = (e.version >> 8) == (ECM_EMPTY_VERSION >> 8);
     ecm_free(&e);
     return r;
