@@ -159,7 +159,8 @@ namespace zaldaTo
             bCancel = false;
             nResult = E9DowngradeE7( Global.SingleProjectFile, strDalvoTro7Folder + @"\media.fs" );
             int nLen = FsApi.GetLength( Global.SingleProjectFile );
-            nResult = GetConvertTime();
+            // A downgrade that did not start is a failure, whatever the last status was.
+            nResult = ( nResult > 0 ) ? GetConvertTime() : -2;
             // GetConvertTime reports the current conversion position while it is running and a
             // negative value once it has stopped, so the loop ends only when the native side
             // finishes, fails or has been stopped.
@@ -196,6 +197,10 @@ namespace zaldaTo
                 // StopConvert.
                 System.Threading.Thread.Sleep( 1000 );
                 Global.FsDeleteFolder( strDalvoTro7Folder );
+            }
+            else if( nResult != -1 )
+            {
+                txtConvert.Text = strConvertDalvoTro7 + " ... " + Lang.GetResource( "frmExportDalvoTro7", "msgFailed" );
             }
             else 
             {

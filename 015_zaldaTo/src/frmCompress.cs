@@ -216,7 +216,7 @@ namespace zaldaTo
 				if (nStep != -2 && nStep != -3)
 					continue;
 
-				if (nStep == 2)
+				if (nStep == -2)
 					MessageBox.Show(this,
 						Lang.GetResource(this.Name, "msgFileOpenError", "Failed to open file!"));
 				else

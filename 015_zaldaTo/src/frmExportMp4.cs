@@ -1290,7 +1290,7 @@ namespace zaldaTo
             if (nRet != 0) { // other than ERR_NONE
                 nPos = FsApi.getFs2mp4Status();
                 // A negative status ends the loop; -256 is reported below with the m_str2GB
-                // message, and other negatives fall through to the cancel check or to success.
+                // message, -2 (conversion error) after the cancel check, -1 is success.
                 while (nPos >= 0) {
                     double fPercent = 100.0 * nPos / nLength;
                     // Reaching the full length means encoding is done and only muxing remains, so
@@ -1335,6 +1335,12 @@ namespace zaldaTo
             if (m_bCancel) {
                 Thread.Sleep(1000);
                 Global.FsDeleteFolder(m_strMp4Folder);
+                return false;
+            }
+
+            if (nPos == -2) {
+                txtConvert.ForeColor = Color.FromArgb(96, 96, 96);
+                txtConvert.Text = m_strConvertMp4 + " ... " + Lang.GetResource(this.Name, "msgConversionError", "Conversion error!");
                 return false;
             }
 
