@@ -16,7 +16,6 @@ using zaldaTo;
 /// own code. A timer on the test thread answers the message boxes (kept in m_msgs) and the file
 /// dialog, and runs each test's steps on the open forms.
 /// </summary>
-[Collection("Global")]
 public class ZaldaToTests
 {
     private List<string> m_msgs = new List<string>();
@@ -24,6 +23,12 @@ public class ZaldaToTests
     private string m_strOpenFile = "";
     private Action m_onMessage = () => { };
     private HashSet<Form> m_dialogs = new HashSet<Form>();
+
+    public ZaldaToTests()
+    {
+        // The installed strings, whatever another test loaded into Lang before.
+        Lang.Init(Path.Combine(Path.GetDirectoryName(typeof(Lang).Assembly.Location), "res.xml"));
+    }
 
     private static string NewFolder()
     {
