@@ -155,7 +155,7 @@ namespace BasicUtility
             {
                 return null;
             }
-            Bitmap original = new Bitmap(strPath);
+            Bitmap original = new Bitmap(strPath.Replace('\\', Path.DirectorySeparatorChar));
             Bitmap loaded = new Bitmap(original);
             original.Dispose();
             return loaded;

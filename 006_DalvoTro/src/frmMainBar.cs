@@ -8,6 +8,7 @@ using zaldaTo;
 using BasicUtility;
 using SydeTo;
 using System.Runtime.InteropServices;
+using Lang = SydeTo.Lang;
 
 namespace DalvoTro
 {
@@ -865,6 +866,10 @@ namespace DalvoTro
                 tmrFadeOut.Enabled = false;
                 this.Top = 0;
                 this.Refresh();
+                if (m_frmToolbarIndicator != null)
+                {
+                    m_frmToolbarIndicator.Hide();
+                }
             }
 
             flowLayoutPanel1.SuspendLayout();
@@ -1404,14 +1409,9 @@ namespace DalvoTro
                 return;
             }
 
-            // Project folders on UNC paths (starting with \\) are refused. The folder is deleted
-            // first.
+            // Project folders on UNC paths (starting with \\) are refused.
             if (Global.ProjectFolder.StartsWith(@"\\", StringComparison.Ordinal))
             {
-                if (Global.ProjectFolder != "")
-                {
-                    Global.FsDeleteFolder(Global.ProjectFolder);
-                }
                 MessageBox.Show(Lang.GetResource("frmCommon", "msgNetZip", ""), Global.MsgTitle);
                 return;
             }
@@ -1428,13 +1428,9 @@ namespace DalvoTro
                     int nDurationM = (int)(Math.Ceiling((double)(nDuration) / 60000));
                     DialogResult dRet = frmMsgBox.ShowEx(Lang.GetResource("frmYtUpload", "msg15MinLimit2", "").Replace("%s", nDurationM.ToString()),
                             ref bNoMoreShow, MessageBoxButtons.YesNo, Global.MsgTitle, "我知道了", false, true, null, "繼續上傳", "取消");
-                    // Declining deletes the project folder and cancels the upload.
+                    // Declining cancels the upload.
                     if (dRet == DialogResult.No)
                     {
-                        if (Global.ProjectFolder != "")
-                        {
-                            Global.FsDeleteFolder(Global.ProjectFolder);
-                        }
                         return;
                     }
                     if (bNoMoreShow)

@@ -243,7 +243,7 @@ namespace DalvoTro
             this.TopMost = true;
             this.FormClosing += new FormClosingEventHandler(this.frmRecRgn_FormClosing);
             this.Load += new EventHandler(this.frmRecRgn_Load);
-            this.Enter += new EventHandler(this.frmRecRgn_Enter);
+            this.Activated += new EventHandler(this.frmRecRgn_Enter);
             this.ResumeLayout(false);
         }
 

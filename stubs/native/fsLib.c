@@ -266,8 +266,8 @@ EXPORT int IsEmptyProject(const wchar16 *projectFileName)
     ecm e;
     int r;
 
-    if (load(projectFileName, &e))
-        return 0;
+    if ((r = load(projectFileName, &e)))
+        return r == -1; /* no file yet: an empty project, which OpenProject creates there */
     r = (e.version >> 8) == (ECM_EMPTY_VERSION >> 8);
     ecm_free(&e);
     return r;
