@@ -3,10 +3,14 @@
  * verification and repair, the screen recorder, audio devices, the pen overlay and the licence
  * server calls. Nothing is captured: a recording is its clock, its keyframes and the capture size,
  * appended to the .ecm on stop. One plain audio device, no video device. The licence server
- * always refuses. Messages the real engine posts to windows (volume meter, renew finished) are not
- * posted.
+ * always refuses, and posts no renew-finished message. While recording, the volume meter window
+ * gets the input level (message 1143) through the user32 stand-in beside this library.
  */
+#define _GNU_SOURCE
 #include "common.h"
+
+#include <dlfcn.h>
+#include <pthread.h>
 
 #include <stdio.h>
 #include <stdlib.h>
@@ -198,7 +202,36 @@ EXPORT int AddKeyFrame(int bCancelCap)
     return m_keys[0] + t;
 }
 
-EXPORT int SetVolumeMeter(void *hWnd) { return 1; }
+static void *volatile m_meterWnd;
+
+static void *meter_thread(void *arg)
+{
+    Dl_info info;
+    char path[4096], *slash;
+    int (*post)(void *, unsigned, long, long) = NULL;
+    void *lib;
+
+    if (dladdr((void *)meter_thread, &info) && strlen(info.dli_fname) < sizeof(path) - 16) {
+        strcpy(path, info.dli_fname);
+        strcpy((slash = strrchr(path, '/')) ? slash + 1 : path, "libuser32.so");
+        if ((lib = dlopen(path, RTLD_LAZY)))
+            post = (int (*)(void *, unsigned, long, long))dlsym(lib, "PostMessageW");
+    }
+    for (; post; usleep(200000))
+        if (m_meterWnd && m_state == 1)
+            post(m_meterWnd, 1143, GetAudioVolume(), 0);
+    return NULL;
+}
+
+EXPORT int SetVolumeMeter(void *hWnd)
+{
+    static pthread_t t;
+
+    m_meterWnd = hWnd;
+    if (hWnd && !t)
+        pthread_create(&t, NULL, meter_thread, NULL);
+    return 1;
+}
 
 EXPORT int EncoderSetFilename(const wchar16 *projectFileName, const wchar16 *fspFileName,
                               const wchar16 *inteIndexFileName)

@@ -1,8 +1,15 @@
 /* Stands in for user32.dll: one fixed primary monitor (the Xvfb default 1280x1024, 32 bpp, 60 Hz) whose mode
-   ChangeDisplaySettingsEx may change, a table for window longs, and plain answers for window, message and hook
-   calls. Mono's WinForms windows are not native windows, so no message reaches them from here. */
+   ChangeDisplaySettingsEx may change, a table for window longs, messages delivered to Mono's windows (see
+   "messages" below) and plain answers for other window and hook calls. */
+#define _GNU_SOURCE
+#include <dlfcn.h>
 #include <pthread.h>
+#include <stddef.h>
+#include <stdio.h>
 #include <string.h>
+#include <sys/socket.h>
+#include <sys/un.h>
+#include <unistd.h>
 #include "win.h"
 
 typedef struct {
@@ -116,6 +123,11 @@ BOOL GetPhysicalCursorPos(POINT *pt)
 
 /* ---- window longs: a table per (hwnd, index) ---- */
 
+#define GWL_WNDPROC -4
+
+static LONG_PTR mono_proc(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam);
+static void serve(HANDLE hwnd);
+
 struct wlong { HANDLE hwnd; int index; LONG_PTR value; struct wlong *next; };
 static struct wlong *g_longs;
 static pthread_mutex_t g_lock = PTHREAD_MUTEX_INITIALIZER;
@@ -147,32 +159,346 @@ int GetWindowLongW(HANDLE hwnd, int index)
     return value;
 }
 
-/* Called with an int or with a pointer (the window procedure, GWL_WNDPROC -4): only that one keeps all bits. */
+/* Called with an int or with a pointer (the window procedure, GWL_WNDPROC): only that one keeps all bits. A window's
+   first procedure is Mono's own (mono_proc); once another is set, other processes can send to the window. */
 LONG_PTR SetWindowLongW(HANDLE hwnd, int index, LONG_PTR value)
 {
     struct wlong *l;
     LONG_PTR old;
-    if (index != -4)
+    int first;
+    if (index != GWL_WNDPROC)
         value = (int)value;
     pthread_mutex_lock(&g_lock);
+    first = !find_long(hwnd, index, 0);
     l = find_long(hwnd, index, 1);
-    old = l->value;
+    old = first && index == GWL_WNDPROC ? (LONG_PTR)mono_proc : l->value;
     l->value = value;
     pthread_mutex_unlock(&g_lock);
+    if (first && index == GWL_WNDPROC)
+        serve(hwnd);
     return old;
 }
 
-/* The window procedure of a Mono window is managed code, out of reach here. */
+typedef LONG_PTR (*WNDPROC)(HANDLE, DWORD, LONG_PTR, LONG_PTR);
+
 LONG_PTR CallWindowProcW(void *proc, HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
 {
-    return 0;
+    return proc ? ((WNDPROC)proc)(hwnd, msg, wparam, lparam) : 0;
 }
 
-/* ---- windows and messages: no native windows exist ---- */
+/* ---- messages ----
+   Post/SendMessage run the window's procedure (mono_proc, or the one SetWindowLong set) on the thread that owns
+   the window: Control.FromHandle(hwnd).BeginInvoke/Invoke of a MethodInvoker over run_posted/run_sent, called
+   through Mono's embedding API in the running mono. A window of another process (FindWindow finds it by its title
+   in X) is sent to through the socket that a window listens on once its procedure is set; WM_COPYDATA's data is
+   copied across. Posted messages wait in one queue: the suite's programs have one UI thread. */
 
-BOOL PostMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam) { return TRUE; }
-LONG_PTR SendMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam) { return 0; }
-HANDLE FindWindowW(const WCHAR *cls, const WCHAR *name) { return NULL; }
+#define WM_COPYDATA 0x4A
+
+typedef struct { LONG_PTR dwData; DWORD cbData; void *lpData; } COPYDATASTRUCT;
+
+static struct {
+    void *(*domain_get)(void);
+    void *(*attach)(void *domain);
+    void (*detach)(void *thread);
+    void *(*image)(const char *name);
+    void *(*corlib)(void);
+    void *(*cls)(void *image, const char *ns, const char *name);
+    void *(*method)(void *cls, const char *name, int nargs);
+    void *(*type)(void *cls);
+    void *(*typeobj)(void *domain, void *type);
+    void *(*invoke)(void *method, void *obj, void **args, void **exc);
+    void *(*unbox)(void *obj);
+} mono;
+static const char *mono_names[] = { "mono_domain_get", "mono_thread_attach", "mono_thread_detach", "mono_image_loaded",
+    "mono_get_corlib", "mono_class_from_name", "mono_class_get_method_from_name", "mono_class_get_type",
+    "mono_type_get_object", "mono_runtime_invoke", "mono_object_unbox" };
+static void *m_fromHandle, *m_invokeRequired, *m_invoke, *m_beginInvoke, *m_wndProc, *m_getDelegate, *c_invoker;
+static void *g_domain;
+
+/* Finds Mono and the methods once, on a thread Mono knows: a thread it does not know yet is attached to the domain
+   of the last managed caller (*thread: detach it after). */
+static int mono_enter(void **thread)
+{
+    static int ready;
+    void *swf, *ctl, *d;
+    size_t i;
+
+    *thread = NULL;
+    pthread_mutex_lock(&g_lock);
+    for (i = 0; !mono.unbox && i < sizeof(mono_names) / sizeof(*mono_names); i++)
+        ((void **)&mono)[i] = dlsym(RTLD_DEFAULT, mono_names[i]);
+    if (mono.unbox && (d = mono.domain_get()))
+        g_domain = d;
+    d = mono.unbox && g_domain && !d ? g_domain : NULL;
+    pthread_mutex_unlock(&g_lock);
+    if (d)
+        *thread = mono.attach(d);
+    pthread_mutex_lock(&g_lock);
+    if (!ready && g_domain && (swf = mono.image("System.Windows.Forms"))) {
+        ctl = mono.cls(swf, "System.Windows.Forms", "Control");
+        m_fromHandle = mono.method(ctl, "FromHandle", 1);
+        m_invokeRequired = mono.method(ctl, "get_InvokeRequired", 0);
+        m_invoke = mono.method(ctl, "Invoke", 1);
+        m_beginInvoke = mono.method(ctl, "BeginInvoke", 1);
+        m_wndProc = mono.method(mono.cls(swf, "System.Windows.Forms", "NativeWindow"), "WndProc", 4);
+        c_invoker = mono.cls(swf, "System.Windows.Forms", "MethodInvoker");
+        m_getDelegate = mono.method(mono.cls(mono.corlib(), "System.Runtime.InteropServices", "Marshal"),
+                                    "GetDelegateForFunctionPointer", 2);
+        ready = 1;
+    }
+    pthread_mutex_unlock(&g_lock);
+    return ready;
+}
+
+static void mono_leave(void *thread)
+{
+    if (thread)
+        mono.detach(thread);
+}
+
+/* The Mono control whose handle is hwnd, or NULL (not a window of this process). */
+static void *control(HANDLE hwnd)
+{
+    void *args[1] = { &hwnd }, *exc = NULL, *ctl = mono.invoke(m_fromHandle, NULL, args, &exc);
+    return exc ? NULL : ctl;
+}
+
+/* fn runs on the control's thread: now and waited for (wait), or queued behind its pending messages. */
+static int on_owner_thread(void *ctl, void (*fn)(void), int wait)
+{
+    void *args[2] = { &fn, mono.typeobj(g_domain, mono.type(c_invoker)) }, *exc = NULL, *dlg;
+
+    dlg = mono.invoke(m_getDelegate, NULL, args, &exc);
+    if (!dlg || exc)
+        return FALSE;
+    args[0] = dlg;
+    mono.invoke(wait ? m_invoke : m_beginInvoke, ctl, args, &exc);
+    return !exc;
+}
+
+/* Mono's window procedure: the one every window starts with. */
+static LONG_PTR mono_proc(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
+{
+    void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *thread, *r = NULL;
+    if (mono_enter(&thread))
+        r = mono.invoke(m_wndProc, NULL, args, &exc);
+    mono_leave(thread);
+    return r && !exc ? *(LONG_PTR *)mono.unbox(r) : 0;
+}
+
+struct msg { HANDLE hwnd; DWORD msg; LONG_PTR wparam, lparam, result; struct msg *next; };
+static struct msg *g_posted, **g_posted_end = &g_posted, *g_sent;
+static pthread_mutex_t g_send_lock = PTHREAD_MUTEX_INITIALIZER;
+
+static LONG_PTR dispatch(struct msg *m)
+{
+    struct wlong *l;
+    WNDPROC proc;
+    pthread_mutex_lock(&g_lock);
+    l = find_long(m->hwnd, GWL_WNDPROC, 0);
+    proc = l && l->value ? (WNDPROC)l->value : mono_proc;
+    pthread_mutex_unlock(&g_lock);
+    return proc(m->hwnd, m->msg, m->wparam, m->lparam);
+}
+
+static void run_posted(void)
+{
+    struct msg *m;
+    for (;;) {
+        pthread_mutex_lock(&g_lock);
+        if ((m = g_posted) && !(g_posted = m->next))
+            g_posted_end = &g_posted;
+        pthread_mutex_unlock(&g_lock);
+        if (!m)
+            return;
+        dispatch(m);
+        free(m);
+    }
+}
+
+static void run_sent(void)
+{
+    g_sent->result = dispatch(g_sent);
+}
+
+BOOL PostMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
+{
+    void *thread, *ctl;
+    struct msg *m;
+    BOOL ok = FALSE;
+    if (mono_enter(&thread) && (ctl = control(hwnd))) {
+        m = calloc(1, sizeof(*m));
+        *m = (struct msg){ hwnd, msg, wparam, lparam };
+        pthread_mutex_lock(&g_lock);
+        *g_posted_end = m;
+        g_posted_end = &m->next;
+        pthread_mutex_unlock(&g_lock);
+        ok = on_owner_thread(ctl, run_posted, 0);
+    }
+    mono_leave(thread);
+    return ok;
+}
+
+static int io_all(int fd, void *buf, size_t n, int out)
+{
+    ssize_t r;
+    for (; n; n -= r, buf = (char *)buf + r)
+        if ((r = out ? write(fd, buf, n) : read(fd, buf, n)) <= 0)
+            return FALSE;
+    return TRUE;
+}
+
+/* The socket a window of this X display listens on (abstract namespace: gone with its process). */
+static socklen_t sock_name(struct sockaddr_un *a, HANDLE hwnd)
+{
+    const char *d = getenv("DISPLAY");
+    memset(a, 0, sizeof(*a));
+    a->sun_family = AF_UNIX;
+    return offsetof(struct sockaddr_un, sun_path) + 1 +
+           snprintf(a->sun_path + 1, sizeof(a->sun_path) - 1, "user32%s/%lx", d ? d : "", (unsigned long)hwnd);
+}
+
+struct request { DWORD msg; LONG_PTR wparam, lparam; DWORD len; };
+
+static LONG_PTR send_remote(struct msg *m)
+{
+    struct sockaddr_un a;
+    socklen_t n = sock_name(&a, m->hwnd);
+    struct request r = { m->msg, m->wparam, m->lparam, 0 };
+    COPYDATASTRUCT *cd = (COPYDATASTRUCT *)m->lparam;
+    LONG_PTR result = 0;
+    int fd = socket(AF_UNIX, SOCK_STREAM, 0);
+
+    if (m->msg == WM_COPYDATA && cd) {
+        r.lparam = cd->dwData;
+        r.len = cd->cbData;
+    }
+    if (connect(fd, (struct sockaddr *)&a, n) == 0 && io_all(fd, &r, sizeof(r), 1) &&
+        (!r.len || io_all(fd, cd->lpData, r.len, 1)))
+        io_all(fd, &result, sizeof(result), 0);
+    close(fd);
+    return result;
+}
+
+LONG_PTR SendMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
+{
+    struct msg m = { hwnd, msg, wparam, lparam }, *outer;
+    void *thread, *ctl = NULL, *exc = NULL, *r;
+
+    if (!mono_enter(&thread) || !(ctl = control(hwnd)))
+        m.result = send_remote(&m);
+    else if ((r = mono.invoke(m_invokeRequired, ctl, NULL, &exc)) && !*(char *)mono.unbox(r))
+        m.result = dispatch(&m);
+    else {
+        pthread_mutex_lock(&g_send_lock);
+        outer = g_sent;
+        g_sent = &m;
+        on_owner_thread(ctl, run_sent, 1);
+        g_sent = outer;
+        pthread_mutex_unlock(&g_send_lock);
+    }
+    mono_leave(thread);
+    return m.result;
+}
+
+/* Messages from other processes, one connection each: WM_COPYDATA gets its COPYDATASTRUCT and data here. */
+static void *listen_thread(void *arg)
+{
+    HANDLE hwnd = ((void **)arg)[0];
+    int fd = (int)(LONG_PTR)((void **)arg)[1], c;
+    struct request r;
+    COPYDATASTRUCT cd;
+    LONG_PTR result;
+
+    free(arg);
+    while ((c = accept(fd, NULL, NULL)) >= 0) {
+        cd = (COPYDATASTRUCT){ 0 };
+        if (io_all(c, &r, sizeof(r), 0) && r.len < (1u << 26) && (cd.lpData = malloc(r.len + 1)) &&
+            (r.msg != WM_COPYDATA || io_all(c, cd.lpData, r.len, 0))) {
+            cd.dwData = r.lparam;
+            cd.cbData = r.len;
+            result = SendMessageW(hwnd, r.msg, r.wparam, r.msg == WM_COPYDATA ? (LONG_PTR)&cd : r.lparam);
+            io_all(c, &result, sizeof(result), 1);
+        }
+        free(cd.lpData);
+        close(c);
+    }
+    return NULL;
+}
+
+static void serve(HANDLE hwnd)
+{
+    struct sockaddr_un a;
+    socklen_t n = sock_name(&a, hwnd);
+    int fd = socket(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0);
+    void **arg = malloc(2 * sizeof(void *));
+    pthread_t t;
+    void *thread;
+
+    mono_enter(&thread); /* called from the window's thread: notes its domain for the threads that post */
+    mono_leave(thread);
+    arg[0] = hwnd;
+    arg[1] = (void *)(LONG_PTR)fd;
+    if (bind(fd, (struct sockaddr *)&a, n) || listen(fd, 8) || pthread_create(&t, NULL, listen_thread, arg)) {
+        close(fd);
+        free(arg);
+        return;
+    }
+    pthread_detach(t);
+}
+
+/* ---- windows ---- */
+
+/* By title only (Mono gives its windows no class name): the X window with that name, whose first child is the
+   window Mono hands out as the form's handle. libX11 is the one Mono itself loaded. */
+static struct {
+    void *(*open)(const char *);
+    int (*close)(void *);
+    unsigned long (*root)(void *);
+    int (*tree)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned int *);
+    int (*name)(void *, unsigned long, char **);
+    int (*free)(void *);
+} x;
+static const char *x_names[] = { "XOpenDisplay", "XCloseDisplay", "XDefaultRootWindow", "XQueryTree", "XFetchName", "XFree" };
+
+static unsigned long find_titled(void *d, unsigned long w, const char *title, int depth)
+{
+    unsigned long root, parent, *child = NULL, found = 0;
+    unsigned int n = 0, i;
+    char *name = NULL;
+
+    if (!x.tree(d, w, &root, &parent, &child, &n))
+        return 0;
+    if (depth && x.name(d, w, &name) && name && strcmp(name, title) == 0)
+        found = n ? child[0] : w;
+    if (name)
+        x.free(name);
+    for (i = 0; !found && i < n && depth < 8; i++)
+        found = find_titled(d, child[i], title, depth + 1);
+    if (child)
+        x.free(child);
+    return found;
+}
+
+HANDLE FindWindowW(const WCHAR *cls, const WCHAR *name)
+{
+    void *lib = dlopen("libX11.so.6", RTLD_LAZY), *d;
+    unsigned long found = 0;
+    size_t i;
+    char *title;
+
+    for (i = 0; lib && i < sizeof(x_names) / sizeof(*x_names); i++)
+        if (!(((void **)&x)[i] = dlsym(lib, x_names[i])))
+            return NULL;
+    if (!name || !lib || !(d = x.open(NULL)))
+        return NULL;
+    title = w2u(name);
+    found = find_titled(d, x.root(d), title, 0);
+    free(title);
+    x.close(d);
+    return (HANDLE)found;
+}
 BOOL InvalidateRect(HANDLE hwnd, const RECT *rc, BOOL erase) { return TRUE; }
 BOOL UpdateWindow(HANDLE hwnd) { return TRUE; }
 HANDLE GetFocus(void) { return NULL; }
