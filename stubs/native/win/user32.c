@@ -3,6 +3,7 @@
    "messages" below) and plain answers for other window and hook calls. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
+#include <errno.h>
 #include <pthread.h>
 #include <stddef.h>
 #include <stdio.h>
@@ -199,8 +200,7 @@ typedef struct { LONG_PTR dwData; DWORD cbData; void *lpData; } COPYDATASTRUCT;
 
 static struct {
     void *(*domain_get)(void);
-    void *(*attach)(void *domain);
-    void (*detach)(void *thread);
+    void *(*attach)(void *domain, void **dummy);
     void *(*image)(const char *name);
     void *(*corlib)(void);
     void *(*cls)(void *image, const char *ns, const char *name);
@@ -210,32 +210,26 @@ static struct {
     void *(*invoke)(void *method, void *obj, void **args, void **exc);
     void *(*unbox)(void *obj);
 } mono;
-static const char *mono_names[] = { "mono_domain_get", "mono_thread_attach", "mono_thread_detach", "mono_image_loaded",
+static const char *mono_names[] = { "mono_domain_get", "mono_threads_attach_coop", "mono_image_loaded",
     "mono_get_corlib", "mono_class_from_name", "mono_class_get_method_from_name", "mono_class_get_type",
     "mono_type_get_object", "mono_runtime_invoke", "mono_object_unbox" };
 static void *m_fromHandle, *m_invokeRequired, *m_invoke, *m_beginInvoke, *m_wndProc, *m_getDelegate, *c_invoker;
 static void *g_domain;
 
-/* Finds Mono and the methods once, on a thread Mono knows: a thread it does not know yet is attached to the domain
-   of the last managed caller (*thread: detach it after). */
-static int mono_enter(void **thread)
+/* Finds Mono and the methods once. 1: ready, on a thread Mono knows; -1: on a thread it does not know (the
+   engine's, which posts through adopted() below); 0: no Mono or no window yet. */
+static int mono_enter(void)
 {
     static int ready;
-    void *swf, *ctl, *d;
+    void *swf, *ctl, *d = NULL;
     size_t i;
 
-    *thread = NULL;
     pthread_mutex_lock(&g_lock);
     for (i = 0; !mono.unbox && i < sizeof(mono_names) / sizeof(*mono_names); i++)
         ((void **)&mono)[i] = dlsym(RTLD_DEFAULT, mono_names[i]);
     if (mono.unbox && (d = mono.domain_get()))
         g_domain = d;
-    d = mono.unbox && g_domain && !d ? g_domain : NULL;
-    pthread_mutex_unlock(&g_lock);
-    if (d)
-        *thread = mono.attach(d);
-    pthread_mutex_lock(&g_lock);
-    if (!ready && g_domain && (swf = mono.image("System.Windows.Forms"))) {
+    if (d && !ready && (swf = mono.image("System.Windows.Forms"))) {
         ctl = mono.cls(swf, "System.Windows.Forms", "Control");
         m_fromHandle = mono.method(ctl, "FromHandle", 1);
         m_invokeRequired = mono.method(ctl, "get_InvokeRequired", 0);
@@ -248,13 +242,32 @@ static int mono_enter(void **thread)
         ready = 1;
     }
     pthread_mutex_unlock(&g_lock);
-    return ready;
+    return !ready ? 0 : d ? 1 : -1;
 }
 
-static void mono_leave(void *thread)
+/* A thread Mono does not know posts and sends through a short thread that Mono adopts (as a native callback's
+   thread) and forgets when it ends: an idle thread Mono knows would hold up its exit. */
+struct call { HANDLE hwnd; DWORD msg; LONG_PTR wparam, lparam, result; int send; };
+BOOL PostMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam);
+LONG_PTR SendMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam);
+
+static void *adopted(void *arg)
 {
-    if (thread)
-        mono.detach(thread);
+    struct call *c = arg;
+    void *dummy;
+    mono.attach(g_domain, &dummy);
+    c->result = c->send ? SendMessageW(c->hwnd, c->msg, c->wparam, c->lparam)
+                        : PostMessageW(c->hwnd, c->msg, c->wparam, c->lparam);
+    return NULL;
+}
+
+static LONG_PTR by_adopted(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam, int send)
+{
+    struct call c = { hwnd, msg, wparam, lparam, 0, send };
+    pthread_t t;
+    if (pthread_create(&t, NULL, adopted, &c) == 0)
+        pthread_join(t, NULL);
+    return c.result;
 }
 
 /* The Mono control whose handle is hwnd, or NULL (not a window of this process). */
@@ -280,10 +293,9 @@ static int on_owner_thread(void *ctl, void (*fn)(void), int wait)
 /* Mono's window procedure: the one every window starts with. */
 static LONG_PTR mono_proc(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
 {
-    void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *thread, *r = NULL;
-    if (mono_enter(&thread))
+    void *args[4] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *r = NULL;
+    if (mono_enter() > 0)
         r = mono.invoke(m_wndProc, NULL, args, &exc);
-    mono_leave(thread);
     return r && !exc ? *(LONG_PTR *)mono.unbox(r) : 0;
 }
 
@@ -324,10 +336,13 @@ static void run_sent(void)
 
 BOOL PostMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
 {
-    void *thread, *ctl;
+    void *ctl;
     struct msg *m;
     BOOL ok = FALSE;
-    if (mono_enter(&thread) && (ctl = control(hwnd))) {
+    int in = mono_enter();
+    if (in < 0)
+        return (BOOL)by_adopted(hwnd, msg, wparam, lparam, 0);
+    if (in && (ctl = control(hwnd))) {
         m = calloc(1, sizeof(*m));
         *m = (struct msg){ hwnd, msg, wparam, lparam };
         pthread_mutex_lock(&g_lock);
@@ -336,16 +351,20 @@ BOOL PostMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
         pthread_mutex_unlock(&g_lock);
         ok = on_owner_thread(ctl, run_posted, 0);
     }
-    mono_leave(thread);
     return ok;
 }
 
 static int io_all(int fd, void *buf, size_t n, int out)
 {
     ssize_t r;
-    for (; n; n -= r, buf = (char *)buf + r)
-        if ((r = out ? write(fd, buf, n) : read(fd, buf, n)) <= 0)
+    while (n) {
+        if ((r = out ? write(fd, buf, n) : read(fd, buf, n)) < 0 && errno == EINTR)
+            continue;
+        if (r <= 0)
             return FALSE;
+        buf = (char *)buf + r;
+        n -= r;
+    }
     return TRUE;
 }
 
@@ -384,9 +403,12 @@ static LONG_PTR send_remote(struct msg *m)
 LONG_PTR SendMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
 {
     struct msg m = { hwnd, msg, wparam, lparam }, *outer;
-    void *thread, *ctl = NULL, *exc = NULL, *r;
+    void *ctl = NULL, *exc = NULL, *r;
+    int in = mono_enter();
 
-    if (!mono_enter(&thread) || !(ctl = control(hwnd)))
+    if (in < 0)
+        return by_adopted(hwnd, msg, wparam, lparam, 1);
+    if (!in || !(ctl = control(hwnd)))
         m.result = send_remote(&m);
     else if ((r = mono.invoke(m_invokeRequired, ctl, NULL, &exc)) && !*(char *)mono.unbox(r))
         m.result = dispatch(&m);
@@ -398,7 +420,6 @@ LONG_PTR SendMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam)
         g_sent = outer;
         pthread_mutex_unlock(&g_send_lock);
     }
-    mono_leave(thread);
     return m.result;
 }
 
@@ -412,7 +433,9 @@ static void *listen_thread(void *arg)
     LONG_PTR result;
 
     free(arg);
-    while ((c = accept(fd, NULL, NULL)) >= 0) {
+    while ((c = accept(fd, NULL, NULL)) >= 0 || errno == EINTR) {
+        if (c < 0)
+            continue;
         cd = (COPYDATASTRUCT){ 0 };
         if (io_all(c, &r, sizeof(r), 0) && r.len < (1u << 26) && (cd.lpData = malloc(r.len + 1)) &&
             (r.msg != WM_COPYDATA || io_all(c, cd.lpData, r.len, 0))) {
@@ -434,10 +457,8 @@ static void serve(HANDLE hwnd)
     int fd = socket(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0);
     void **arg = malloc(2 * sizeof(void *));
     pthread_t t;
-    void *thread;
 
-    mono_enter(&thread); /* called from the window's thread: notes its domain for the threads that post */
-    mono_leave(thread);
+    mono_enter(); /* called from the window's thread: notes its domain for the threads that post */
     arg[0] = hwnd;
     arg[1] = (void *)(LONG_PTR)fd;
     if (bind(fd, (struct sockaddr *)&a, n) || listen(fd, 8) || pthread_create(&t, NULL, listen_thread, arg)) {
