@@ -183,7 +183,7 @@ namespace SydeTo
         private Bitmap LoadUnlockedBitmap(string strPath)
         {
             if (File.Exists(strPath) == false) return null;
-            Bitmap bmp1 = new Bitmap(strPath);
+            Bitmap bmp1 = new Bitmap(strPath.Replace('\\', Path.DirectorySeparatorChar));
             Bitmap bmp2 = new Bitmap(bmp1);
             bmp1.Dispose();
             return bmp2;

@@ -109,11 +109,43 @@ BOOL LogicalToPhysicalPointForPerMonitorDPI(HANDLE hwnd, POINT *pt) { return TRU
 BOOL PhysicalToLogicalPoint(HANDLE hwnd, POINT *pt) { return TRUE; }
 BOOL LogicalToPhysicalPoint(HANDLE hwnd, POINT *pt) { return TRUE; }
 
-/* No pointer is tracked: it rests at 0,0. */
+/* The X display (the one Mono shows the windows on) through a connection of our own, held locked while used. */
+static struct {
+    void *(*open)(const char *);
+    unsigned long (*root)(void *);
+    int (*tree)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned int *);
+    int (*name)(void *, unsigned long, char **);
+    int (*free)(void *);
+    int (*pointer)(void *, unsigned long, unsigned long *, unsigned long *, int *, int *, int *, int *, unsigned *);
+} x;
+static const char *x_names[] = { "XOpenDisplay", "XDefaultRootWindow", "XQueryTree", "XFetchName", "XFree", "XQueryPointer" };
+static pthread_mutex_t g_xlock = PTHREAD_MUTEX_INITIALIZER;
+
+static void *x_lock(void)
+{
+    static void *d;
+    void *lib;
+    size_t i;
+
+    pthread_mutex_lock(&g_xlock);
+    for (i = 0; !d && (lib = dlopen("libX11.so.6", RTLD_LAZY)) && i < sizeof(x_names) / sizeof(*x_names); i++)
+        if (!(((void **)&x)[i] = dlsym(lib, x_names[i])))
+            return NULL;
+    return d || !x.pointer ? d : (d = x.open(NULL));
+}
+
+/* The pointer on the X display (0,0 without one). */
 BOOL GetCursorPos(POINT *pt)
 {
-    pt->x = 0;
-    pt->y = 0;
+    unsigned long root, child;
+    int wx, wy;
+    unsigned mask;
+    void *d = x_lock();
+
+    pt->x = pt->y = 0;
+    if (d)
+        x.pointer(d, x.root(d), &root, &child, &pt->x, &pt->y, &wx, &wy, &mask);
+    pthread_mutex_unlock(&g_xlock);
     return TRUE;
 }
 
@@ -471,18 +503,6 @@ static void serve(HANDLE hwnd)
 
 /* ---- windows ---- */
 
-/* By title only (Mono gives its windows no class name): the X window with that name, whose first child is the
-   window Mono hands out as the form's handle. libX11 is the one Mono itself loaded. */
-static struct {
-    void *(*open)(const char *);
-    int (*close)(void *);
-    unsigned long (*root)(void *);
-    int (*tree)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned int *);
-    int (*name)(void *, unsigned long, char **);
-    int (*free)(void *);
-} x;
-static const char *x_names[] = { "XOpenDisplay", "XCloseDisplay", "XDefaultRootWindow", "XQueryTree", "XFetchName", "XFree" };
-
 static unsigned long find_titled(void *d, unsigned long w, const char *title, int depth)
 {
     unsigned long root, parent, *child = NULL, found = 0;
@@ -502,24 +522,23 @@ static unsigned long find_titled(void *d, unsigned long w, const char *title, in
     return found;
 }
 
+/* By title only (Mono gives its windows no class name): the X window with that name, whose first child is the
+   window Mono hands out as the form's handle. */
 HANDLE FindWindowW(const WCHAR *cls, const WCHAR *name)
 {
-    void *lib = dlopen("libX11.so.6", RTLD_LAZY), *d;
     unsigned long found = 0;
-    size_t i;
     char *title;
+    void *d;
 
-    for (i = 0; lib && i < sizeof(x_names) / sizeof(*x_names); i++)
-        if (!(((void **)&x)[i] = dlsym(lib, x_names[i])))
-            return NULL;
-    if (!name || !lib || !(d = x.open(NULL)))
-        return NULL;
-    title = w2u(name);
-    found = find_titled(d, x.root(d), title, 0);
-    free(title);
-    x.close(d);
+    if (name && (d = x_lock())) {
+        title = w2u(name);
+        found = find_titled(d, x.root(d), title, 0);
+        free(title);
+    }
+    pthread_mutex_unlock(&g_xlock);
     return (HANDLE)found;
 }
+
 BOOL InvalidateRect(HANDLE hwnd, const RECT *rc, BOOL erase) { return TRUE; }
 BOOL UpdateWindow(HANDLE hwnd) { return TRUE; }
 HANDLE GetFocus(void) { return NULL; }
