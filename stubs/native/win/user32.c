@@ -117,8 +117,10 @@ static struct {
     int (*name)(void *, unsigned long, char **);
     int (*free)(void *);
     int (*pointer)(void *, unsigned long, unsigned long *, unsigned long *, int *, int *, int *, int *, unsigned *);
+    int (*flush)(void *);
 } x;
-static const char *x_names[] = { "XOpenDisplay", "XDefaultRootWindow", "XQueryTree", "XFetchName", "XFree", "XQueryPointer" };
+static const char *x_names[] = { "XOpenDisplay", "XDefaultRootWindow", "XQueryTree", "XFetchName", "XFree", "XQueryPointer",
+    "XFlush" };
 static pthread_mutex_t g_xlock = PTHREAD_MUTEX_INITIALIZER;
 
 static void *x_lock(void)
@@ -131,7 +133,7 @@ static void *x_lock(void)
     for (i = 0; !d && (lib = dlopen("libX11.so.6", RTLD_LAZY)) && i < sizeof(x_names) / sizeof(*x_names); i++)
         if (!(((void **)&x)[i] = dlsym(lib, x_names[i])))
             return NULL;
-    return d || !x.pointer ? d : (d = x.open(NULL));
+    return d || !x.flush ? d : (d = x.open(NULL));
 }
 
 /* The pointer on the X display (0,0 without one). */
@@ -539,6 +541,59 @@ HANDLE FindWindowW(const WCHAR *cls, const WCHAR *name)
     return (HANDLE)found;
 }
 
+/* The region (gdi32's rectangles, through GetRegionData of libgdi32 in this library's folder) becomes the shape of
+   the window's top-level X window; no region takes the shape away. */
+typedef struct { short x, y; unsigned short width, height; } XRectangle;
+
+int SetWindowRgn(HANDLE hwnd, HANDLE rgn, BOOL redraw)
+{
+    static DWORD (*get)(HANDLE, DWORD, DWORD *);
+    static void (*shape_rects)(void *, unsigned long, int, int, int, XRectangle *, int, int, int);
+    static void (*shape_mask)(void *, unsigned long, int, int, int, unsigned long, int);
+    unsigned long w = (unsigned long)hwnd, root, parent = 0, *child;
+    unsigned n, i;
+    Dl_info info;
+    char path[4096], *slash;
+    DWORD size, *data;
+    RECT *r;
+    XRectangle *xr;
+    void *d, *ext;
+
+    if (!get && dladdr((void *)SetWindowRgn, &info) && strlen(info.dli_fname) < sizeof(path) - 16) {
+        strcpy(path, info.dli_fname);
+        strcpy((slash = strrchr(path, '/')) ? slash + 1 : path, "libgdi32.so");
+        get = (DWORD (*)(HANDLE, DWORD, DWORD *))dlsym(dlopen(path, RTLD_LAZY), "GetRegionData");
+        if ((ext = dlopen("libXext.so.6", RTLD_LAZY))) {
+            shape_rects = (void (*)(void *, unsigned long, int, int, int, XRectangle *, int, int, int))
+                dlsym(ext, "XShapeCombineRectangles");
+            shape_mask = (void (*)(void *, unsigned long, int, int, int, unsigned long, int))dlsym(ext, "XShapeCombineMask");
+        }
+    }
+    if ((d = x_lock()) && get && shape_rects && shape_mask) {
+        while (x.tree(d, w, &root, &parent, &child, &n)) { /* up to the top-level window */
+            if (child)
+                x.free(child);
+            if (parent == root)
+                break;
+            w = parent;
+        }
+        size = rgn ? get(rgn, 0, NULL) : 0;
+        data = size ? malloc(size) : NULL;
+        if (data && get(rgn, size, data)) {
+            n = data[2], r = (RECT *)(data + 8), xr = malloc((n + 1) * sizeof(XRectangle));
+            for (i = 0; i < n; i++)
+                xr[i] = (XRectangle){ r[i].left, r[i].top, r[i].right - r[i].left, r[i].bottom - r[i].top };
+            shape_rects(d, w, 0, 0, 0, xr, n, 0, 0); /* ShapeBounding, ShapeSet, Unsorted */
+            free(xr);
+        } else
+            shape_mask(d, w, 0, 0, 0, 0, 0);
+        free(data);
+        x.flush(d);
+    }
+    pthread_mutex_unlock(&g_xlock);
+    return 1;
+}
+
 BOOL InvalidateRect(HANDLE hwnd, const RECT *rc, BOOL erase) { return TRUE; }
 BOOL UpdateWindow(HANDLE hwnd) { return TRUE; }
 HANDLE GetFocus(void) { return NULL; }
@@ -562,7 +617,6 @@ BOOL SetLayeredWindowAttributes(HANDLE hwnd, DWORD key, unsigned char alpha, DWO
 HANDLE GetSystemMenu(HANDLE hwnd, BOOL revert) { return (HANDLE)1; }
 BOOL EnableMenuItem(HANDLE menu, DWORD item, DWORD enable) { return TRUE; }
 int GetWindowRect(HANDLE hwnd, RECT *rc) { return 0; }
-int SetWindowRgn(HANDLE hwnd, HANDLE rgn, BOOL redraw) { return 1; }
 HANDLE WindowFromPoint(int x, int y) { return NULL; }
 HANDLE WindowFromPhysicalPoint(int x, int y) { return NULL; }
 
