@@ -117,10 +117,12 @@ static struct {
     int (*name)(void *, unsigned long, char **);
     int (*free)(void *);
     int (*pointer)(void *, unsigned long, unsigned long *, unsigned long *, int *, int *, int *, int *, unsigned *);
+    int (*translate)(void *, unsigned long, unsigned long, int, int, int *, int *, unsigned long *);
+    int (*geometry)(void *, unsigned long, unsigned long *, int *, int *, unsigned *, unsigned *, unsigned *, unsigned *);
     int (*flush)(void *);
 } x;
 static const char *x_names[] = { "XOpenDisplay", "XDefaultRootWindow", "XQueryTree", "XFetchName", "XFree", "XQueryPointer",
-    "XFlush" };
+    "XTranslateCoordinates", "XGetGeometry", "XFlush" };
 static pthread_mutex_t g_xlock = PTHREAD_MUTEX_INITIALIZER;
 
 static void *x_lock(void)
@@ -243,11 +245,17 @@ static struct {
     void *(*typeobj)(void *domain, void *type);
     void *(*invoke)(void *method, void *obj, void **args, void **exc);
     void *(*unbox)(void *obj);
+    unsigned (*gc_new)(void *obj, int pinned);
+    void *(*gc_target)(unsigned handle);
+    void *(*object_new)(void *domain, void *cls);
+    void (*object_init)(void *obj);
 } mono;
 static const char *mono_names[] = { "mono_domain_get", "mono_threads_attach_coop", "mono_image_loaded",
     "mono_get_corlib", "mono_class_from_name", "mono_class_get_method_from_name", "mono_class_get_type",
-    "mono_type_get_object", "mono_runtime_invoke", "mono_object_unbox" };
-static void *m_fromHandle, *m_invokeRequired, *m_invoke, *m_beginInvoke, *m_wndProc, *m_getDelegate, *c_invoker;
+    "mono_type_get_object", "mono_runtime_invoke", "mono_object_unbox",
+    "mono_gchandle_new", "mono_gchandle_get_target", "mono_object_new", "mono_runtime_object_init" };
+static void *m_fromHandle, *m_invokeRequired, *m_invoke, *m_beginInvoke, *m_wndProc, *m_getDelegate, *m_handle;
+static void *c_invoker, *c_control;
 static void *g_domain;
 
 /* Finds Mono and the methods once. 1: ready, on a thread Mono knows; -1: on a thread it does not know (the
@@ -259,9 +267,9 @@ static int mono_enter(void)
     size_t i;
 
     pthread_mutex_lock(&g_lock);
-    for (i = 0; !mono.unbox && i < sizeof(mono_names) / sizeof(*mono_names); i++)
+    for (i = 0; !mono.object_init && i < sizeof(mono_names) / sizeof(*mono_names); i++)
         ((void **)&mono)[i] = dlsym(RTLD_DEFAULT, mono_names[i]);
-    if (mono.unbox && (d = mono.domain_get()))
+    if (mono.object_init && (d = mono.domain_get()))
         g_domain = d;
     if (d && !ready && (swf = mono.image("System.Windows.Forms"))) {
         ctl = mono.cls(swf, "System.Windows.Forms", "Control");
@@ -271,6 +279,8 @@ static int mono_enter(void)
         m_beginInvoke = mono.method(ctl, "BeginInvoke", 1);
         m_wndProc = mono.method(mono.cls(swf, "System.Windows.Forms", "NativeWindow"), "WndProc", 4);
         c_invoker = mono.cls(swf, "System.Windows.Forms", "MethodInvoker");
+        m_handle = mono.method(ctl, "get_Handle", 0);
+        c_control = ctl;
         m_getDelegate = mono.method(mono.cls(mono.corlib(), "System.Runtime.InteropServices", "Marshal"),
                                     "GetDelegateForFunctionPointer", 2);
         ready = 1;
@@ -284,14 +294,16 @@ static int mono_enter(void)
 struct call { HANDLE hwnd; DWORD msg; LONG_PTR wparam, lparam, result; int send; };
 BOOL PostMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam);
 LONG_PTR SendMessageW(HANDLE hwnd, DWORD msg, LONG_PTR wparam, LONG_PTR lparam);
+static LONG_PTR post_mouse(void);
 
 static void *adopted(void *arg)
 {
     struct call *c = arg;
     void *dummy;
     mono.attach(g_domain, &dummy);
-    c->result = c->send ? SendMessageW(c->hwnd, c->msg, c->wparam, c->lparam)
-                        : PostMessageW(c->hwnd, c->msg, c->wparam, c->lparam);
+    c->result = c->send == 2 ? post_mouse()
+                : c->send ? SendMessageW(c->hwnd, c->msg, c->wparam, c->lparam)
+                          : PostMessageW(c->hwnd, c->msg, c->wparam, c->lparam);
     return NULL;
 }
 
@@ -616,9 +628,42 @@ BOOL SetWindowPos(HANDLE hwnd, HANDLE after, int x, int y, int cx, int cy, DWORD
 BOOL SetLayeredWindowAttributes(HANDLE hwnd, DWORD key, unsigned char alpha, DWORD flags) { return TRUE; }
 HANDLE GetSystemMenu(HANDLE hwnd, BOOL revert) { return (HANDLE)1; }
 BOOL EnableMenuItem(HANDLE menu, DWORD item, DWORD enable) { return TRUE; }
-int GetWindowRect(HANDLE hwnd, RECT *rc) { return 0; }
-HANDLE WindowFromPoint(int x, int y) { return NULL; }
-HANDLE WindowFromPhysicalPoint(int x, int y) { return NULL; }
+/* On the X display; a top-level window is handed out as its first child, the handle Mono gives the form. */
+int GetWindowRect(HANDLE hwnd, RECT *rc)
+{
+    unsigned long root, child;
+    unsigned w, h, border, depth;
+    int gx, gy, ok = 0;
+    void *d = x_lock();
+
+    if (d && hwnd && x.geometry(d, (unsigned long)hwnd, &root, &gx, &gy, &w, &h, &border, &depth) &&
+        x.translate(d, (unsigned long)hwnd, root, 0, 0, &gx, &gy, &child)) {
+        *rc = (RECT){ gx, gy, gx + (int)w, gy + (int)h };
+        ok = 1;
+    }
+    pthread_mutex_unlock(&g_xlock);
+    return ok;
+}
+
+HANDLE WindowFromPoint(int px, int py)
+{
+    unsigned long root, parent, top = 0, *kids = NULL, found = 0;
+    unsigned n = 0;
+    int dx, dy;
+    void *d = x_lock();
+
+    if (d && x.translate(d, x.root(d), x.root(d), px, py, &dx, &dy, &top) && top && x.tree(d, top, &root, &parent, &kids, &n))
+        found = n ? kids[0] : top;
+    if (kids)
+        x.free(kids);
+    pthread_mutex_unlock(&g_xlock);
+    return (HANDLE)found;
+}
+
+HANDLE WindowFromPhysicalPoint(int px, int py)
+{
+    return WindowFromPoint(px, py);
+}
 
 int GetWindowText(HANDLE hwnd, WCHAR *text, int max)
 {
@@ -627,14 +672,103 @@ int GetWindowText(HANDLE hwnd, WCHAR *text, int max)
     return 0;
 }
 
-/* ---- hooks: accepted, never called (no input reaches them) ---- */
+/* ---- hooks: the low-level mouse hook (WH_MOUSE_LL) follows the X pointer; the others are never called ----
+   A thread polls the pointer; its moves and button changes run the hook procedure on the thread that set the hook
+   (as Windows does), through a hidden control made there. */
 
+#define WH_MOUSE_LL 14
+
+typedef LONG_PTR (*HOOKPROC)(int, LONG_PTR, void *);
+struct mouse_event { LONG_PTR msg; int x, y; struct mouse_event *next; };
+static struct mouse_event *g_mouse, **g_mouse_end = &g_mouse;
+static HOOKPROC volatile g_mouse_proc;
+static HANDLE g_mouse_hook;
+static unsigned g_mouse_ctl; /* GC handle */
 static LONG_PTR g_hooks;
+
+static void run_mouse(void)
+{
+    struct mouse_event *e;
+    struct { POINT pt; int data, flags, time, extra; } s = { { 0, 0 } };
+    for (;;) {
+        pthread_mutex_lock(&g_lock);
+        if ((e = g_mouse) && !(g_mouse = e->next))
+            g_mouse_end = &g_mouse;
+        pthread_mutex_unlock(&g_lock);
+        if (!e)
+            return;
+        s.pt.x = e->x, s.pt.y = e->y;
+        if (g_mouse_proc)
+            g_mouse_proc(0, e->msg, &s); /* HC_ACTION */
+        free(e);
+    }
+}
+
+static LONG_PTR post_mouse(void)
+{
+    void *ctl = mono.gc_target(g_mouse_ctl);
+    return ctl && on_owner_thread(ctl, run_mouse, 0);
+}
+
+static void *mouse_thread(void *arg)
+{
+    static const unsigned button[3][3] = { { 1 << 8, 0x201, 0x202 }, { 1 << 10, 0x204, 0x205 }, { 1 << 9, 0x207, 0x208 } };
+    unsigned long root, child;
+    int px = -1, py = -1, nx, ny, wx, wy, i, n;
+    unsigned mask = 0, now;
+    struct mouse_event *e;
+    void *d;
+
+    for (;; usleep(20000)) {
+        if (!g_mouse_proc)
+            continue;
+        d = x_lock();
+        i = d && x.pointer(d, x.root(d), &root, &child, &nx, &ny, &wx, &wy, &now);
+        pthread_mutex_unlock(&g_xlock);
+        if (!i)
+            continue;
+        for (i = -1, n = 0; i < 3; i++) {
+            if (i < 0 ? nx == px && ny == py : !((now ^ mask) & button[i][0]))
+                continue;
+            e = calloc(1, sizeof(*e));
+            *e = (struct mouse_event){ i < 0 ? 0x200 : now & button[i][0] ? button[i][1] : button[i][2], nx, ny };
+            pthread_mutex_lock(&g_lock);
+            *g_mouse_end = e;
+            g_mouse_end = &e->next;
+            pthread_mutex_unlock(&g_lock);
+            n++;
+        }
+        px = nx, py = ny, mask = now;
+        if (n)
+            by_adopted(NULL, 0, 0, 0, 2);
+    }
+    return NULL;
+}
 
 HANDLE SetWindowsHookEx(int id, void *proc, HANDLE module, DWORD thread)
 {
-    return (HANDLE)__sync_add_and_fetch(&g_hooks, 1);
+    static pthread_t t;
+    HANDLE hook = (HANDLE)__sync_add_and_fetch(&g_hooks, 1);
+    void *exc = NULL, *ctl;
+
+    if (id == WH_MOUSE_LL && mono_enter() > 0) {
+        if (!g_mouse_ctl && (ctl = mono.object_new(g_domain, c_control))) {
+            mono.object_init(ctl);
+            mono.invoke(m_handle, ctl, NULL, &exc);
+            g_mouse_ctl = mono.gc_new(ctl, 0);
+        }
+        g_mouse_hook = hook;
+        g_mouse_proc = (HOOKPROC)proc;
+        if (!t)
+            pthread_create(&t, NULL, mouse_thread, NULL);
+    }
+    return hook;
 }
 
-BOOL UnhookWindowsHookEx(HANDLE hook) { return TRUE; }
+BOOL UnhookWindowsHookEx(HANDLE hook)
+{
+    if (hook && hook == g_mouse_hook)
+        g_mouse_proc = NULL;
+    return TRUE;
+}
 LONG_PTR CallNextHookEx(HANDLE hook, int code, LONG_PTR wparam, LONG_PTR lparam) { return 0; }
