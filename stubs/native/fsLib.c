@@ -293,15 +293,14 @@ EXPORT int GenerateEmptyProject(const wchar16 *projectFileName)
     return r;
 }
 
-/* A file that cannot be opened is a new project (empty); not a container counts as not empty, so
- * the format checks that follow report it. */
+/* Not readable counts as not empty, so the format checks that follow report it. */
 EXPORT int IsEmptyProject(const wchar16 *projectFileName)
 {
     ecm e;
     int r;
 
-    if ((r = load(projectFileName, &e)))
-        return r == -1;
+    if (load(projectFileName, &e))
+        return 0;
     r = (e.version >> 8) == (ECM_EMPTY_VERSION >> 8);
     ecm_free(&e);
     return r;
