@@ -87,8 +87,8 @@ public class DalvoTroTests
     private static void Trial(bool expired)
     {
         string today = DateTime.Now.ToString("yyyy/M/d");
-        Register.SetInstallDate(today);
-        Register.WriteRegINI("LastDate5", expired ? DateTime.Now.AddDays(2).ToString("yyyy/M/d") : today);
+        SydeTo.Register.SetInstallDate(today);
+        SydeTo.Register.WriteRegINI("LastDate5", expired ? DateTime.Now.AddDays(2).ToString("yyyy/M/d") : today);
     }
 
     // A new project, as the chooser makes it, and the bar over it; no question comes up while recording.
