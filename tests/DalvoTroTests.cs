@@ -70,7 +70,9 @@ public class DalvoTroTests
 
     private static string Texts(Control c)
     {
-        StringBuilder sb = new StringBuilder(c.Text);
+        // Mono's message box draws its text itself.
+        FieldInfo text = c.GetType().GetField("msgbox_text", Any);
+        StringBuilder sb = new StringBuilder(c.Text + (text != null ? (string)text.GetValue(c) : ""));
         foreach (Control child in c.Controls)
         {
             sb.Append(' ').Append(Texts(child));
