@@ -42,6 +42,10 @@ public class AddInTests : IDisposable
         FsRegistry.SaveSetting("tokens\\PowerPoint", "recording", "0");
         FsRegistry.SaveSetting("tokens\\SydeTo", "project", "");
         SetTrial(0);
+        // PowerPoint keeps its quick access toolbar here; the add-in edits it on load and unload.
+        string qat = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft", "Office", "PowerPoint.officeUI");
+        Directory.CreateDirectory(Path.GetDirectoryName(qat));
+        File.WriteAllText(qat, "<mso:customUI xmlns:mso=\"http://schemas.microsoft.com/office/2009/07/customui\"><mso:ribbon><mso:qat><mso:sharedControls /></mso:qat></mso:ribbon></mso:customUI>");
         m_dir = Path.Combine(Path.GetTempPath(), "addin_test_" + Path.GetRandomFileName());
         Directory.CreateDirectory(m_dir);
         File.WriteAllLines(Path.Combine(m_dir, "Talk.pptx"), Titles);
@@ -183,9 +187,6 @@ public class AddInTests : IDisposable
     public void OnConnectionPicksRibbonOrCommandBarsByVersionAndUnloads()
     {
         string qat = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft", "Office", "PowerPoint.officeUI");
-        Directory.CreateDirectory(Path.GetDirectoryName(qat));
-        File.WriteAllText(qat, "<mso:customUI xmlns:mso=\"http://schemas.microsoft.com/office/2009/07/customui\"><mso:ribbon><mso:qat><mso:sharedControls /></mso:qat></mso:ribbon></mso:customUI>");
-
         Connected("16.0");
         string ui = m_addIn.GetCustomUI("Microsoft.PowerPoint.Presentation");
         Assert.Contains("2009/07/customui", ui);
