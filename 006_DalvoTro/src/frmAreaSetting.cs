@@ -501,6 +501,10 @@ namespace DalvoTro
 			if (frmRecRgn.Current != null)
 			{
 				frmRecRgn.Current.Close();
+				// Mono ignores Close() on another form while this dialog is being shown modally (FormClosing, which
+				// clears Current, does not run): the old frame is then destroyed here.
+				if (frmRecRgn.Current != null)
+					frmRecRgn.Current.Dispose();
 				frmRecRgn.Current = null;
 			}
 			frmRecRgn.Current = new frmRecRgn();
@@ -570,6 +574,10 @@ namespace DalvoTro
 			// Disabled first so this runs once.
 			tmrInit.Enabled = false;
 			m_bInit = true;
+			// Mono shows the dialog (raising Load) before it disables the other forms, so the frame made in Load
+			// is disabled with them; turning it off and on again enables its window as Windows leaves it.
+			frmRecRgn.Current.Enabled = false;
+			frmRecRgn.Current.Enabled = true;
 
 			m_rmOriRecAreaMode = Global.RecAreaMode;
 			switch (Global.RecAreaMode)
