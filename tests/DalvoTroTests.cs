@@ -293,13 +293,30 @@ public class DalvoTroTests
         frmMainBar bar = OpenBar(out ecm);
         try
         {
-            frmAreaSetting area = new frmAreaSetting();
-            area.Show();
-            Pump(300);
+            // The dialog is modal, as the bar shows it; the frame made in its Load must take the mouse, and a
+            // second opening replaces the first frame.
+            MethodInfo isEnabled = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI")
+                .GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static);
+            List<frmRecRgn> frames = new List<frmRecRgn>();
+            bool bFrameEnabled = true;
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 500 };
+            t.Tick += delegate
+            {
+                t.Stop();
+                frames.Add(frmRecRgn.Current);
+                bFrameEnabled &= (bool)isEnabled.Invoke(null, new object[] { frmRecRgn.Current.Handle });
+                frmRecRgn.Current.SetRecSize(640, 360);
+                frmRecRgn.Current.SetRecCoordByDisplay(100, 200);
+                Call(frmAreaSetting.Current, "cmdOK_Click", null, EventArgs.Empty);
+            };
+            for (int i = 0; i < 2; i++)
+            {
+                t.Start();
+                Call(bar, "mnuAreaSetting_Click", null, EventArgs.Empty);
+            }
+            Assert.True(bFrameEnabled);
+            Assert.True(frames[0].IsDisposed);
             Assert.Equal(RecMode.rmWndRegion, Global.RecAreaMode);
-            frmRecRgn.Current.SetRecSize(640, 360);
-            frmRecRgn.Current.SetRecCoordByDisplay(100, 200);
-            Call(area, "cmdOK_Click", null, EventArgs.Empty);
             Assert.Equal("100", FsRegistry.GetSetting("configure", "recLeft", ""));
             Assert.Equal("200", FsRegistry.GetSetting("configure", "recTop", ""));
             Assert.Equal("640", FsRegistry.GetSetting("configure", "recWidth", ""));
