@@ -91,16 +91,10 @@ namespace SydeTo
         public string szCSDVersion;
     }
 
+    // GetVersionEx's name for the same structure.
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public class OSVersionInfo
+    public class OSVersionInfo : OSVersionInfoW
     {
-        public int dwOSVersionInfoSize;
-        public uint dwMajorVersion;
-        public uint dwMinorVersion;
-        public uint dwBuildNumber;
-        public uint dwPlatformId;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
-        public string szCSDVersion;
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
