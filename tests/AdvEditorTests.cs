@@ -296,6 +296,19 @@ public class AdvEditorTests
         });
         Assert.False(Directory.Exists(folder));
         Assert.False(Global.IsEditorTouching());
+
+        // An editor started in another process, seen by a process that had read a setting it lacks before.
+        string before = FsRegistry.GetSetting("configure", "touchTime", "");
+        FsRegistry.GetSetting("configure", "noSuchSetting", "");
+        string seen;
+        using (Process other = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Global.AppPath, "fsAdvEditor.exe") + "\" \"" + Recorded() + "\"") { UseShellExecute = false }))
+        {
+            Thread.Sleep(10000);
+            seen = FsRegistry.GetSetting("configure", "touchTime", "");
+            other.Kill();
+        }
+        FsRegistry.SaveSetting("configure", "touchTime", before);
+        Assert.NotEqual(before, seen);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -135,6 +136,33 @@ public class DalvoTroTests
         frmMainBar bar = OpenBar(out ecm);
         try
         {
+            // F12 pressed on the display while File > Open's chooser or the WMV dialog is up: hot keys are off.
+            foreach (string menu in new[] { "mnuOpenProject_Click", "mnuWMV_Click" })
+            {
+                int ticks = 0;
+                using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer())
+                {
+                    t.Interval = 50;
+                    t.Tick += delegate
+                    {
+                        Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.DialogResult == DialogResult.None);
+                        if (dlg != null && ticks++ == 0)
+                        {
+                            Process.Start("xdotool", "key F12").WaitForExit();
+                        }
+                        else if (dlg != null && ticks > 8)
+                        {
+                            dlg.DialogResult = DialogResult.Cancel;
+                        }
+                    };
+                    t.Start();
+                    Call(bar, menu, null, EventArgs.Empty);
+                }
+                Pump(300);
+                Assert.True(ticks > 8);
+                Assert.False(Global.IsRecording);
+            }
+
             // F12 as the hot-key hook posts it: through Global's subclass of the bar.
             WinApi.PostMessage(bar.Handle, 32780, IntPtr.Zero, IntPtr.Zero);
             Pump(300);
@@ -418,6 +446,7 @@ public class DalvoTroTests
 
             List<string> seen = Answering(DialogResult.No, delegate { Call(bar, "mnuYtUpload_Click", null, EventArgs.Empty); });
             Assert.Equal("frmMsgBox", seen.Single().Split(':')[0]);
+            Assert.Contains("Continue upload", seen.Single());
             Assert.True(File.Exists(Path.Combine(Global.ProjectFolder, "project.fsp")));
         }
         finally

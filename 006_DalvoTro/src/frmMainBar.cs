@@ -961,7 +961,9 @@ namespace DalvoTro
 
         private void mnuNewProject_Click(object sender, EventArgs e)
         {
+            FsApi.EnableHotKey(0);
             Project.NewProject();
+            FsApi.EnableHotKey(Convert.ToInt32(FsRegistry.GetSetting("configure", "chkEnableHotKey", "1")));
             SetToolbarStatus();
             UpdateToolBarIcon();
             FsRegistry.USaveSetting("configure", "LastOpenedProject", Global.SingleProjectFile);
@@ -969,8 +971,10 @@ namespace DalvoTro
 
         private void mnuOpenProject_Click(object sender, EventArgs e)
         {
+            FsApi.EnableHotKey(0);
             frmNewProject frm = new frmNewProject();
             frm.ShowDialog(this);
+            FsApi.EnableHotKey(Convert.ToInt32(FsRegistry.GetSetting("configure", "chkEnableHotKey", "1")));
             SetToolbarStatus();
             UpdateToolBarIcon();
             FsRegistry.USaveSetting("configure", "LastOpenedProject", Global.SingleProjectFile);
@@ -978,7 +982,9 @@ namespace DalvoTro
 
         private void mnuSaveAs_Click(object sender, EventArgs e)
         {
+            FsApi.EnableHotKey(0);
             SaveAsProject();
+            FsApi.EnableHotKey(Convert.ToInt32(FsRegistry.GetSetting("configure", "chkEnableHotKey", "1")));
         }
 
         private bool SelectSaveAsPath(ref string strPath)
@@ -1043,8 +1049,10 @@ namespace DalvoTro
 
         private void mnuAbstract_Click(object sender, EventArgs e)
         {
+            FsApi.EnableHotKey(0);
             frmAbstract frm = new frmAbstract();
             frm.ShowDialog(this);
+            FsApi.EnableHotKey(Convert.ToInt32(FsRegistry.GetSetting("configure", "chkEnableHotKey", "1")));
         }
 
         private void mnuEdit_Click(object sender, EventArgs e)
@@ -1280,6 +1288,7 @@ namespace DalvoTro
                 MessageBox.Show(Lang.GetResource("frmWMV", "msgExpired", ""));
                 return;
             }
+            FsApi.EnableHotKey(0);
             this.Top = -this.Height;
             if (Global.RecAreaMode != RecMode.RECTANGLE)
             {
@@ -1427,7 +1436,7 @@ namespace DalvoTro
                     bool bNoMoreShow = false;
                     int nDurationM = (int)(Math.Ceiling((double)(nDuration) / 60000));
                     DialogResult dRet = frmMsgBox.ShowEx(Lang.GetResource("frmYtUpload", "msg15MinLimit2", "").Replace("%s", nDurationM.ToString()),
-                            ref bNoMoreShow, MessageBoxButtons.YesNo, Global.MsgTitle, "我知道了", false, true, null, "繼續上傳", "取消");
+                            ref bNoMoreShow, MessageBoxButtons.YesNo, Global.MsgTitle, Lang.GetResource("frmYtUpload", "msgIKnown", ""), false, true, null, Lang.GetResource("frmYtUpload", "msgContinueUpload", ""), Lang.GetResource("frmCommon", "btnCancel", ""));
                     // Declining cancels the upload.
                     if (dRet == DialogResult.No)
                     {

@@ -25,6 +25,7 @@ namespace SydeTo
             object objValue = key1.GetValue(key);
             if (objValue == null)
             {
+                key1.Close();
                 return strResult;
             }// if
 
@@ -141,6 +142,7 @@ namespace SydeTo
             object objValue = group.GetValue(key);
             if (objValue == null)
             {
+                group.Close();
                 return strResult;
             }// if
 
