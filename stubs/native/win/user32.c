@@ -119,10 +119,13 @@ static struct {
     int (*pointer)(void *, unsigned long, unsigned long *, unsigned long *, int *, int *, int *, int *, unsigned *);
     int (*translate)(void *, unsigned long, unsigned long, int, int, int *, int *, unsigned long *);
     int (*geometry)(void *, unsigned long, unsigned long *, int *, int *, unsigned *, unsigned *, unsigned *, unsigned *);
+    int (*keymap)(void *, char *);
+    unsigned char (*keycode)(void *, unsigned long);
+    int (*indicators)(void *, unsigned, unsigned *);
     int (*flush)(void *);
 } x;
 static const char *x_names[] = { "XOpenDisplay", "XDefaultRootWindow", "XQueryTree", "XFetchName", "XFree", "XQueryPointer",
-    "XTranslateCoordinates", "XGetGeometry", "XFlush" };
+    "XTranslateCoordinates", "XGetGeometry", "XQueryKeymap", "XKeysymToKeycode", "XkbGetIndicatorState", "XFlush" };
 static pthread_mutex_t g_xlock = PTHREAD_MUTEX_INITIALIZER;
 
 static void *x_lock(void)
@@ -610,7 +613,29 @@ BOOL InvalidateRect(HANDLE hwnd, const RECT *rc, BOOL erase) { return TRUE; }
 BOOL UpdateWindow(HANDLE hwnd) { return TRUE; }
 HANDLE GetFocus(void) { return NULL; }
 HANDLE GetParent(HANDLE hwnd) { return NULL; }
-short GetKeyState(int key) { return 0; }
+/* From the X keyboard: 0x8000 while Shift, Ctrl or Alt (either side) is down; the lock keys add 1 while their light is on. */
+short GetKeyState(int key)
+{
+    /* virtual key, left and right X keysyms, indicator bit */
+    static const unsigned keys[][4] = { { 0x10, 0xffe1, 0xffe2 }, { 0x11, 0xffe3, 0xffe4 }, { 0x12, 0xffe9, 0xffea },
+        { 0x14, 0xffe5, 0, 1 }, { 0x90, 0xff7f, 0, 2 }, { 0x91, 0xff14, 0, 4 } };
+    char down[32];
+    unsigned i, j, code, lit = 0;
+    short state = 0;
+    void *d = x_lock();
+
+    for (i = 0; d && i < sizeof(keys) / sizeof(*keys); i++)
+        if (keys[i][0] == (unsigned)key) {
+            x.keymap(d, down);
+            for (j = 1; j < 3; j++)
+                if (keys[i][j] && (code = x.keycode(d, keys[i][j])) && down[code / 8] >> code % 8 & 1)
+                    state = (short)0x8000;
+            if (keys[i][3] && x.indicators(d, 0x100, &lit) == 0 && lit & keys[i][3]) /* XkbUseCoreKbd, Success */
+                state |= 1;
+        }
+    pthread_mutex_unlock(&g_xlock);
+    return state;
+}
 HANDLE GetForegroundWindow(void) { return NULL; }
 
 typedef BOOL (*WNDENUMPROC)(HANDLE, int);
