@@ -2,7 +2,8 @@
  * Stand-in for fsLib.dll, the product's native engine: the .ecm project container (see common.h),
  * verification and repair, the screen recorder, audio devices, the pen overlay and the licence
  * server calls. Nothing is captured: a recording is its clock, its keyframes and the capture size,
- * appended to the .ecm on stop. One plain audio device, no video device. The licence server
+ * appended to the .ecm on stop. One plain audio device and one webcam that draws no preview: a
+ * recording with it on marks its size in the .ecm's camera-video attribute. The licence server
  * always refuses, and posts no renew-finished message. While recording, the volume meter window
  * gets the input level (message 1143) through the user32 stand-in beside this library.
  */
@@ -19,8 +20,11 @@
 #include <unistd.h>
 
 #define AUDIO_DEVICE "Microphone"
+#define VIDEO_DEVICE "Webcam"
 
 static wchar16 m_audioDevice[256] = u"" AUDIO_DEVICE;
+static wchar16 m_videoDevice[256];
+static int m_videoAttr;
 static int m_volumeScale = 5, m_mixer[2] = { 1, 1 }, m_canvas, m_whiteboard;
 
 static char *m_ecm, *m_fsp;
@@ -45,7 +49,7 @@ static int load(const wchar16 *path, ecm *e)
 EXPORT int CheckAVDevice(void *hwnd, int width, int height, char *lpBuffer)
 {
     strcpy(lpBuffer, AUDIO_DEVICE);
-    return 1;
+    return m_videoDevice[0] ? 3 : 1;
 }
 
 EXPORT int CloseAVDevice(void) { return 1; }
@@ -75,8 +79,8 @@ EXPORT int DeleteAudioMixer(void) { return 1; }
 
 EXPORT int fsQueryVideoDevice(wchar16 *deviceStr, int nSize)
 {
-    put_w(deviceStr, nSize, "");
-    return 0;
+    put_w(deviceStr, nSize, VIDEO_DEVICE "##video");
+    return 1;
 }
 
 EXPORT int fsQueryAudioDevice(wchar16 *deviceStr, int nSize)
@@ -85,7 +89,15 @@ EXPORT int fsQueryAudioDevice(wchar16 *deviceStr, int nSize)
     return 1;
 }
 
-EXPORT int fsSetVideoDevice(const wchar16 *deviceName) { return 0; }
+EXPORT int fsSetVideoDevice(const wchar16 *deviceName)
+{
+    int i;
+
+    for (i = 0; deviceName && deviceName[i] && i < 255; i++)
+        m_videoDevice[i] = deviceName[i];
+    m_videoDevice[i] = 0;
+    return 1;
+}
 
 EXPORT int fsSetAudioDevice(const wchar16 *deviceName)
 {
@@ -106,6 +118,7 @@ EXPORT int fsGetAudioDevice(wchar16 *lpBuffer)
 EXPORT int fsResetAVDevice(void)
 {
     put_w(m_audioDevice, 256, AUDIO_DEVICE);
+    m_videoDevice[0] = 0;
     return 1;
 }
 
@@ -320,7 +333,29 @@ EXPORT int SetCaptureArea(int left, int top, int right, int bottom)
 EXPORT int SetHardAcceleration(int nLevel) { return 1; }
 EXPORT int SetCaptureFrameRate(int frameRate) { return 1; }
 EXPORT int EncoderTransparent(void) { return 1; }
-EXPORT int EncoderInitDevice(void) { return 1; }
+
+/* With the webcam on, the camera-video bit of the profile's video size in project.fsp:
+ * 1 = 160x120, 2 = 240x180, 4 = 320x240. */
+EXPORT int EncoderInitDevice(void)
+{
+    static const char *sizes[3] = { "<size>160x120<", "<size>240x180<", "<size>320x240<" };
+    uint32_t n;
+    char *b = (m_videoDevice[0] && m_fsp) ? (char *)read_file(m_fsp, &n) : NULL, *v = NULL;
+    int i;
+
+    m_videoAttr = 0;
+    if (b) {
+        b[n] = 0;
+        v = strstr(b, "<video>");
+    }
+    v = v ? strstr(v, "<size>") : NULL;
+    for (i = 0; v && i < 3; i++)
+        if (strncmp(v, sizes[i], 14) == 0)
+            m_videoAttr = 1 << i;
+    free(b);
+    return 1;
+}
+
 EXPORT int EncoderQueryDevice(void) { return 1; }
 EXPORT int EncoderCloseDevice(void) { return 1; }
 
@@ -367,6 +402,7 @@ EXPORT int EncoderStop(int skipTime)
     if (ecm_load(m_ecm, &e, 0))
         ecm_init(&e);
     e.version = ECM_VERSION;
+    e.videoattr |= m_videoAttr;
     ecm_add_kf(&e, m_keys[0], m_width, m_height);
     for (i = 1; i < m_nKey; i++)
         ecm_add_kf(&e, m_keys[0] + m_keys[i], m_width, m_height);
