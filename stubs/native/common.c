@@ -468,6 +468,30 @@ int fsa_write(const char *path, uint32_t ms, uint32_t kbps)
     return write_file(path, b, 12);
 }
 
+/* Appends src's audio, decoded by Debian's ffmpeg to FSA_RATE Hz mono, to the .fsa at path. */
+int fsa_add_samples(const char *path, const char *src)
+{
+    char rate[16], *pcm = malloc(strlen(path) + 8);
+    char *argv[] = { "ffmpeg", "-v", "error", "-i", (char *)src, "-vn", "-ac", "1", "-ar", rate, "-f", "s16le", "-", NULL };
+    uint32_t n;
+    unsigned char *b;
+    FILE *f;
+    int r = -1;
+
+    snprintf(rate, sizeof(rate), "%d", FSA_RATE);
+    sprintf(pcm, "%s.pcm", path);
+    run_tool(argv, pcm);
+    b = read_file(pcm, &n);
+    if (b && (f = fopen(path, "ab"))) {
+        r = fwrite(b, 1, n, f) == n ? 0 : -1;
+        r = fclose(f) == 0 ? r : -1;
+    }
+    free(b);
+    unlink(pcm);
+    free(pcm);
+    return r;
+}
+
 int fsa_duration(const char *path)
 {
     uint32_t n, at = 4, ms = 0;

@@ -9,7 +9,7 @@
  *   nItems, then nItems x {kind nameLen name[nameLen] size data[size]}
  *   kinds: 1 project.fsp, 2 cursor, 3 photo, 4 inteIndex.txt, 5 BGM.fsa, 6 one file of images\ (name)
  *   version 0x7F00 = empty project (GenerateEmptyProject), 0x0900 = current with media, 0x05..0x08xx old.
- * .fsa file: "FSA1" duration_ms kbps.
+ * .fsa file: "FSA1" duration_ms kbps, then an import's int16 mono samples at FSA_RATE Hz (none in older files).
  */
 #ifndef STUB_COMMON_H
 #define STUB_COMMON_H
@@ -58,7 +58,10 @@ int ecm_embed(const char *path, char *files[6]);
 int ecm_verify(const char *path);
 int ecm_fix(const char *src, const char *dst);
 
+#define FSA_RATE 8000
+
 int fsa_write(const char *path, uint32_t ms, uint32_t kbps);
+int fsa_add_samples(const char *path, const char *src);
 int fsa_duration(const char *path);
 
 int run_tool(char *const argv[], const char *out);

@@ -2,7 +2,8 @@
  * Stand-in for fsAdvEdit.dll, the editor's save and audio engine: fsAdvSave builds the new .ecm
  * from the edit's frame segments (its keyframes moved with them, one at each segment start, the
  * new total duration); audio imports write .fsa files (common.h) of the source's duration, taken
- * by Debian's ffprobe. No samples are decoded: wave samples are silence. Work is done within the
+ * by Debian's ffprobe, with the source's samples (fsa_add_samples); the wave of a .fsa is the peaks
+ * of those samples, any other file (the project's recording) is silent. Work is done within the
  * start call; the progress calls report 100 or -1.
  */
 #include "common.h"
@@ -96,6 +97,8 @@ static int import(const wchar16 *src, const wchar16 *dst, int minLength)
     if (ms > 0 && (int)ms < minLength)
         ms = minLength;
     m_import = (ms > 0 && fsa_write(d, ms, m_kbps > 0 ? m_kbps : 64) == 0) ? 100 : -1;
+    if (m_import == 100)
+        fsa_add_samples(d, s);
     free(s);
     free(d);
     return m_import == 100;
@@ -113,10 +116,29 @@ EXPORT int fsImportWmv(const wchar16 *strWmvFile, const wchar16 *strFsaFile, int
 
 EXPORT int GetImportProgress(void) { return m_import; }
 
+/* Each of the nSampleNum steps of the span answers the peak of its samples. */
 EXPORT int fsWaveSampling(const wchar16 *strFs, int16_t *samples, int nStartTime, int nEndTime, int nSampleNum, int bIsFs)
 {
-    if (nSampleNum > 0)
-        memset(samples, 0, nSampleNum * sizeof(int16_t));
+    char *p = w2path(strFs);
+    uint32_t n = 0;
+    unsigned char *b = read_file(p, &n);
+    long i, k, from, to;
+    int v, peak;
+
+    if (!b || n < 12 || memcmp(b, "FSA1", 4) != 0)
+        n = 12;
+    for (i = 0; i < nSampleNum; i++) {
+        from = (nStartTime + (long)(nEndTime - nStartTime) * i / nSampleNum) * FSA_RATE / 1000;
+        to = (nStartTime + (long)(nEndTime - nStartTime) * (i + 1) / nSampleNum) * FSA_RATE / 1000;
+        for (k = from < 0 ? 0 : from, peak = 0; k < to && 13 + 2 * k < n; k++) {
+            v = abs((int16_t)(b[12 + 2 * k] | b[13 + 2 * k] << 8));
+            if (v > peak)
+                peak = v;
+        }
+        samples[i] = peak > 32767 ? 32767 : peak;
+    }
+    free(b);
+    free(p);
     return 1;
 }
 
