@@ -96,7 +96,7 @@ namespace PowerPointStandIn
             AddIn = Activator.CreateInstance(Type.GetType("SydeToPPT.Connect, SydeToPPT"));
             Array custom = new object[0];
             ((IDTExtensibility2)AddIn).OnConnection(App, ext_ConnectMode.ext_cm_AfterStartup, new AddInInst(), ref custom);
-            if (App.Version.CompareTo("12") < 0 && App.Version.Length < 5)
+            if (Convert.ToInt32(App.Version.Split('.')[0]) < 12)
             {
                 ShowCommandBars();
                 return;
@@ -151,6 +151,7 @@ namespace PowerPointStandIn
                 if (ctl.SubBar.Items.Count == 0 && ctl.Visible)
                     AddButton(panel, ctl.Caption, ctl.DoClick);
             }
+            panel.Parent.Height += panel.GetPreferredSize(new System.Drawing.Size(panel.Width, 0)).Height - panel.Height;
         }
 
         private FlowLayoutPanel AddGroup(string label)
