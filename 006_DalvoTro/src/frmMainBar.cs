@@ -1478,6 +1478,7 @@ namespace DalvoTro
             // afterwards.
             Global.StopHook(this.Handle);
             this.Hide();
+            Application.DoEvents();
             Global.ShExecAndWait(Global.AppPath + "\\register.exe", "register", true);
             this.Show();
             Global.StartHook(this.Handle);
