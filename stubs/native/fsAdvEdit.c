@@ -40,7 +40,7 @@ EXPORT int fsAdvSave(const wchar16 *tmpFd, const wchar16 *srcFiles, int nFileNum
         d = s;
         d.nkf = 0;
         d.kf = NULL;
-        d.duration = d.width = d.height = 0;
+        d.duration = d.width = d.height = d.freetag = 0;
         for (i = 0; i < nFrameSegNum; i++) {
             FS_FrameSegment f;
             memcpy(&f, frameSeg + i * sizeof(f), sizeof(f));
@@ -95,6 +95,7 @@ static int import(const wchar16 *src, const wchar16 *dst, int minLength)
 
     if (ms > 0 && (int)ms < minLength)
         ms = minLength;
+    ms -= ms % 64;
     m_import = (ms > 0 && fsa_write(d, ms, m_kbps > 0 ? m_kbps : 64) == 0) ? 100 : -1;
     free(s);
     free(d);

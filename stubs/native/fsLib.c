@@ -195,8 +195,9 @@ EXPORT int AddKeyFrame(int bCancelCap)
     if (m_state != 1)
         return 0;
     t = now_ms() - m_startTick;
-    if (t < 1)
-        t = 1;
+    t -= t % 64;
+    if (t < 64)
+        t = 64;
     if (m_nKey < 4096)
         m_keys[m_nKey++] = t;
     return m_keys[0] + t;
@@ -360,10 +361,11 @@ EXPORT int EncoderStop(int skipTime)
     if (m_state != 1)
         return 0;
     len = now_ms() - m_startTick;
+    len -= len % 64;
     if (len <= m_keys[m_nKey - 1] && m_nKey > 1)
-        len = m_keys[m_nKey - 1] + 1;
-    if (len < 1)
-        len = 1;
+        len = m_keys[m_nKey - 1] + 64;
+    if (len < 64)
+        len = 64;
     if (ecm_load(m_ecm, &e, 0))
         ecm_init(&e);
     e.version = ECM_VERSION;
@@ -666,7 +668,7 @@ EXPORT int CloseAudioDevice(void)
 
     if (!m_recStart)
         return 0;
-    r = fsa_write(m_recFsa, now_ms() - m_recStart, m_recKbps) == 0;
+    r = fsa_write(m_recFsa, (now_ms() - m_recStart) / 64 * 64, m_recKbps) == 0;
     m_recStart = 0;
     return r;
 }
