@@ -2,9 +2,10 @@
  * Stand-in for fsLib.dll, the product's native engine: the .ecm project container (see common.h),
  * verification and repair, the screen recorder, audio devices, the pen overlay and the licence
  * server calls. Nothing is captured: a recording is its clock, its keyframes and the capture size,
- * appended to the .ecm on stop. One plain audio device, no video device. The licence server
- * always refuses, and posts no renew-finished message. While recording, the volume meter window
- * gets the input level (message 1143) through the user32 stand-in beside this library.
+ * appended to the .ecm on stop. One plain audio device, no video device, its input level MIC_LEVEL
+ * (0-100, default 50). The licence server always refuses: the renew-finished message (1144) goes
+ * to the caller's window at once. While recording, the volume meter window gets the input level
+ * (message 1143). Both are posted through the user32 stand-in beside this library.
  */
 #define _GNU_SOURCE
 #include "common.h"
@@ -51,7 +52,14 @@ EXPORT int CheckAVDevice(void *hwnd, int width, int height, char *lpBuffer)
 EXPORT int CloseAVDevice(void) { return 1; }
 EXPORT int OpenVolume(void) { return 1; }
 EXPORT int CloseVolume(void) { return 1; }
-EXPORT int GetAudioVolume(void) { return 50; }
+
+EXPORT int GetAudioVolume(void)
+{
+    const char *level = getenv("MIC_LEVEL");
+
+    return level && *level ? atoi(level) : 50;
+}
+
 EXPORT int MixerGet(int n) { return (n >= 0 && n < 2) ? m_mixer[n] : 0; }
 
 EXPORT int MixerSet(int n, int v)
@@ -204,19 +212,28 @@ EXPORT int AddKeyFrame(int bCancelCap)
 
 static void *volatile m_meterWnd;
 
-static void *meter_thread(void *arg)
+typedef int (*post_fn)(void *, unsigned, long, long);
+
+/* PostMessageW of the user32 stand-in beside this library, NULL if it is not there. */
+static post_fn user32_post(void)
 {
     Dl_info info;
     char path[4096], *slash;
-    int (*post)(void *, unsigned, long, long) = NULL;
     void *lib;
 
-    if (dladdr((void *)meter_thread, &info) && strlen(info.dli_fname) < sizeof(path) - 16) {
+    if (dladdr((void *)user32_post, &info) && strlen(info.dli_fname) < sizeof(path) - 16) {
         strcpy(path, info.dli_fname);
         strcpy((slash = strrchr(path, '/')) ? slash + 1 : path, "libuser32.so");
         if ((lib = dlopen(path, RTLD_LAZY)))
-            post = (int (*)(void *, unsigned, long, long))dlsym(lib, "PostMessageW");
+            return (post_fn)dlsym(lib, "PostMessageW");
     }
+    return NULL;
+}
+
+static void *meter_thread(void *arg)
+{
+    post_fn post = user32_post();
+
     for (; post; usleep(200000))
         if (m_meterWnd && m_state == 1)
             post(m_meterWnd, 1143, GetAudioVolume(), 0);
@@ -384,8 +401,15 @@ EXPORT void EnableRecSystemAudio(int bEnable) {}
 EXPORT void fsSetVistaMethodCaptureAudio(int bEnable) {}
 EXPORT void fsSetAudioSuppressionLevel(int nLevel) {}
 
-/* No request is made and no message posted: the server is never reached. */
-EXPORT void CheckRenewDate(void *hWnd, const char *server, const char *object) {}
+/* No request is made: the finish message goes to hWnd at once, wParam 1 (server reached), and
+ * GetRenewDateResult gives the refusal. */
+EXPORT void CheckRenewDate(void *hWnd, const char *server, const char *object)
+{
+    post_fn post = user32_post();
+
+    if (post && hWnd)
+        post(hWnd, 1144, 1, 0);
+}
 
 /* The server's answer is a refusal: licence revoked, no dates, no message. */
 EXPORT void GetRenewDateResult(wchar16 *renewDate, wchar16 *vMsg, int *vKey, wchar16 *expireDate)
