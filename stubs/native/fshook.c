@@ -2,16 +2,22 @@
  * Stand-in for fshook.dll, the global hotkey and mouse-click hook. F9..F12 pressed anywhere on the X display
  * are posted to the hooked window as 32777..32780 (WM_APP + the key's number: cut, pen, whiteboard, record/stop)
  * while hot keys are enabled, through the user32 stand-in beside this library. Clicks are not caught. The hook
- * is held once per process: InstallMessageHook returns 1 when it takes it and 0 while it is held, which the
- * callers use as their single-instance test.
+ * is held once per X display, as Windows holds it once per desktop: InstallMessageHook returns 1 when it takes
+ * it and 0 while it is held, by this or another process, which the callers use as their single-instance test.
+ * The hold is an abstract Unix socket named after $DISPLAY, so it ends with UnInstallMessageHook or the process.
  */
 #define _GNU_SOURCE
 #include "common.h"
 
 #include <dlfcn.h>
 #include <pthread.h>
+#include <stddef.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
+#include <sys/socket.h>
+#include <sys/un.h>
+#include <unistd.h>
 
 #define XK_F9 0xFFC6
 #define WM_APP 0x8000
@@ -27,7 +33,7 @@ typedef struct {
 } XKeyEvent;
 typedef union { int type; XKeyEvent key; long pad[24]; } XEvent;
 
-static int m_held, m_enabled = 1;
+static int m_held = -1, m_enabled = 1;
 static void *volatile m_hWnd;
 
 static int ignore_error(void *display, void *error) { return 0; }
@@ -79,10 +85,23 @@ EXPORT short EnableHotKey(int hotkey)
 EXPORT short InstallMessageHook(void *hWnd, int bCheckMouseClick)
 {
     static pthread_t t;
+    struct sockaddr_un a = { AF_UNIX };
+    const char *disp = getenv("DISPLAY");
+    char *dot;
 
-    if (m_held)
+    if (m_held >= 0)
         return 0;
-    m_held = 1;
+    /* ":57" and ":57.0" are one display: the screen number is dropped from the name. */
+    snprintf(a.sun_path + 1, sizeof(a.sun_path) - 1, "fshook%s", disp ? disp : "");
+    if ((dot = strrchr(a.sun_path + 1, '.')) && dot > strrchr(a.sun_path + 1, ':'))
+        *dot = 0;
+    if ((m_held = socket(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0)) < 0)
+        return 0;
+    if (bind(m_held, (struct sockaddr *)&a, offsetof(struct sockaddr_un, sun_path) + 1 + strlen(a.sun_path + 1))) {
+        close(m_held);
+        m_held = -1;
+        return 0;
+    }
     m_hWnd = hWnd;
     if (!t)
         pthread_create(&t, NULL, key_thread, NULL);
@@ -91,7 +110,8 @@ EXPORT short InstallMessageHook(void *hWnd, int bCheckMouseClick)
 
 EXPORT short UnInstallMessageHook(void)
 {
-    m_held = 0;
+    close(m_held);
+    m_held = -1;
     m_hWnd = NULL;
     return 1;
 }
