@@ -97,25 +97,18 @@ EXPORT int fsQueryAudioDevice(wchar16 *deviceStr, int nSize)
     return 1;
 }
 
-EXPORT int fsSetVideoDevice(const wchar16 *deviceName)
+static int set_device(wchar16 *device, const wchar16 *deviceName)
 {
     int i;
 
     for (i = 0; deviceName && deviceName[i] && i < 255; i++)
-        m_videoDevice[i] = deviceName[i];
-    m_videoDevice[i] = 0;
+        device[i] = deviceName[i];
+    device[i] = 0;
     return 1;
 }
 
-EXPORT int fsSetAudioDevice(const wchar16 *deviceName)
-{
-    int i;
-
-    for (i = 0; deviceName && deviceName[i] && i < 255; i++)
-        m_audioDevice[i] = deviceName[i];
-    m_audioDevice[i] = 0;
-    return 1;
-}
+EXPORT int fsSetVideoDevice(const wchar16 *deviceName) { return set_device(m_videoDevice, deviceName); }
+EXPORT int fsSetAudioDevice(const wchar16 *deviceName) { return set_device(m_audioDevice, deviceName); }
 
 EXPORT int fsGetAudioDevice(wchar16 *lpBuffer)
 {
