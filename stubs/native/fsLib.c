@@ -202,6 +202,7 @@ EXPORT int verifyFsFile(const wchar16 *fileName)
 
 EXPORT int verifyWholeFsFile(const wchar16 *fileName) { return verifyFsFile(fileName); }
 
+/* The position of a new keyframe on the 64-ms grid; 0 for a second one in the step of the last. */
 EXPORT int AddKeyFrame(int bCancelCap)
 {
     long t;
@@ -212,6 +213,8 @@ EXPORT int AddKeyFrame(int bCancelCap)
     t -= t % 64;
     if (t < 64)
         t = 64;
+    if (m_nKey > 1 && t <= m_keys[m_nKey - 1])
+        return 0;
     if (m_nKey < 4096)
         m_keys[m_nKey++] = t;
     return m_keys[0] + t;

@@ -1,9 +1,10 @@
 // Stand-in: PowerPoint as the add-in's host. Loads SydeToPPT.Connect, calls OnConnection and GetCustomUI and
 // shows the ribbon's buttons (from the XML GetCustomUI returns), calling the add-in's callbacks by name; before
-// 2007 it shows the command bar controls the add-in made. The slide list is the editing window's selection;
-// Slide Show, Next and End run the show. In the show window the host also plays Windows' hooks, which the
-// Windows stand-in never fires: F8 goes to the add-in's keyboard hook, F12 and the left button to the window
-// procedure that SydeTo.Global subclasses PowerPoint's window with, while that hook is installed.
+// 2007 it shows the command bar controls the add-in made, as they are enabled and visible. The slide list is
+// the editing window's selection; Slide Show, Next and End run the show. In the show window the host also plays
+// Windows' hooks, which the Windows stand-in never fires: F8 goes to the add-in's keyboard hook, F12 and the left
+// button to the window procedure that SydeTo.Global subclasses PowerPoint's window with, while that hook is
+// installed.
 // Closing calls OnDisconnection.
 // Usage: PptHost.exe [presentation [version]]. A presentation is a text file, one slide title per line; without
 // one, <temp>/PptHost/Demo.pptx is written with three slides. The version defaults to 16.0.
@@ -25,6 +26,7 @@ namespace PowerPointStandIn
         public object AddIn;
         private RibbonUI m_ribbon = new RibbonUI();
         private Dictionary<Button, XmlElement> m_buttons = new Dictionary<Button, XmlElement>();
+        private Dictionary<Button, Ctl> m_bars = new Dictionary<Button, Ctl>();
         private FlowLayoutPanel panelRibbon = new FlowLayoutPanel();
         private ListBox lstSlides = new ListBox();
         private Label lStatus = new Label();
@@ -78,7 +80,7 @@ namespace PowerPointStandIn
             Connect(version);
             Timer tmrStatus = new Timer();
             tmrStatus.Interval = 500;
-            tmrStatus.Tick += (s, e) => lStatus.Text = Status();
+            tmrStatus.Tick += (s, e) => { lStatus.Text = Status(); RefreshBars(); };
             tmrStatus.Enabled = true;
         }
 
@@ -148,10 +150,34 @@ namespace PowerPointStandIn
             FlowLayoutPanel panel = AddGroup("Menu");
             foreach (Ctl ctl in items)
             {
-                if (ctl.SubBar.Items.Count == 0 && ctl.Visible)
-                    AddButton(panel, ctl.Caption, ctl.DoClick);
+                if (ctl.SubBar.Items.Count == 0)
+                    m_bars[AddButton(panel, ctl.Caption, () => ClickBar(ctl))] = ctl;
             }
+            RefreshBars();
             panel.Parent.Height += panel.GetPreferredSize(new System.Drawing.Size(panel.Width, 0)).Height - panel.Height;
+        }
+
+        // As the ribbon's callbacks: a disabled control does nothing, a click that throws is reported.
+        private void ClickBar(Ctl ctl)
+        {
+            try
+            {
+                if (ctl.Enabled) ctl.DoClick();
+            }
+            catch (Exception e)
+            {
+                m_strError = ctl.Caption + ": " + e.GetType().Name + ": " + e.Message;
+            }
+        }
+
+        // The add-in changes Enabled and Visible at any time; the buttons follow them.
+        private void RefreshBars()
+        {
+            foreach (KeyValuePair<Button, Ctl> b in m_bars)
+            {
+                b.Key.Visible = b.Value.Visible;
+                b.Key.Enabled = b.Value.Enabled;
+            }
         }
 
         private FlowLayoutPanel AddGroup(string label)
