@@ -12,9 +12,17 @@ public class BasicUtilityTests
         string path = Path.Combine(Path.GetTempPath(), "lang_test_res.xml");
         File.WriteAllText(path, "<res><frame name=\"frmA\"><tag name=\"k\">Hello %p\\nthere</tag></frame></res>");
         Lang.Init(path);
-        Assert.Equal("Hello " + Lang.PRODUCT_NAME + "\nthere", Lang.GetResource("frmA", "k", "x"));
-        Assert.Equal("def", Lang.GetResource("frmA", "missing", "def"));
-        Assert.Equal("in " + Lang.PRODUCT_NAME, Lang.GetResource("noFrame", "k", "in %p"));
+        try
+        {
+            Assert.Equal("Hello " + Lang.PRODUCT_NAME + "\nthere", Lang.GetResource("frmA", "k", "x"));
+            Assert.Equal("def", Lang.GetResource("frmA", "missing", "def"));
+            Assert.Equal("in " + Lang.PRODUCT_NAME, Lang.GetResource("noFrame", "k", "in %p"));
+        }
+        finally
+        {
+            // The other test classes read the suite's strings.
+            Lang.Init(Path.Combine(Path.GetDirectoryName(typeof(Lang).Assembly.Location), "res.xml"));
+        }
     }
 
     [Fact]
