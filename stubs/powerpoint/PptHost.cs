@@ -1,10 +1,9 @@
 // Stand-in: PowerPoint as the add-in's host. Loads SydeToPPT.Connect, calls OnConnection and GetCustomUI and
 // shows the ribbon's buttons (from the XML GetCustomUI returns), calling the add-in's callbacks by name; before
-// 2007 it shows the command bar controls the add-in made, as they are enabled and visible. The slide list is
-// the editing window's selection; Slide Show, Next and End run the show. In the show window the host also plays
-// Windows' hooks, which the Windows stand-in never fires: F8 goes to the add-in's keyboard hook, F12 and the left
-// button to the window procedure that SydeTo.Global subclasses PowerPoint's window with, while that hook is
-// installed.
+// 2007 it shows the command bar controls the add-in made. The slide list is the editing window's selection;
+// Slide Show, Next and End run the show. In the show window the host also plays Windows' hooks, which the
+// Windows stand-in never fires: F8 goes to the add-in's keyboard hook, F12 and the left button to the window
+// procedure that SydeTo.Global subclasses PowerPoint's window with, while that hook is installed.
 // Closing calls OnDisconnection.
 // Usage: PptHost.exe [presentation [version]]. A presentation is a text file, one slide title per line; without
 // one, <temp>/PptHost/Demo.pptx is written with three slides. The version defaults to 16.0.
