@@ -62,7 +62,7 @@ namespace BasicUtility
                     using (RegistryKey key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
                     using (RegistryKey sk = key.OpenSubKey(@"SOFTWARE\SymeRex\DalvoTro", false))
                     {
-                        FSUtility.ImageBasePath = (string)sk.GetValue("Install_Dir") + @"\res\image\";
+                        FSUtility.ImageBasePath = sk == null ? "" : (string)sk.GetValue("Install_Dir") + @"\res\image\";
                     }
                 }
                 FSUtility.nDpiLoadIndex = 0;
