@@ -171,7 +171,7 @@ namespace BasicUtility
         }
         private void SetTimespanText(int value)
         {
-            int nHour = value / (3600 * 1000);
+            int nHour = m_bSecondsForm ? 0 : value / (3600 * 1000);
             // In seconds form the seconds box holds the whole span in seconds. For example, 125300
             // ms shows as 125 with tenths 3.
             int nMinute = m_bSecondsForm ? 0 : value % (3600 * 1000) / (60 * 1000);

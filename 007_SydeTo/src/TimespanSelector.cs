@@ -135,10 +135,10 @@ namespace SydeTo
 	    /// </summary>
 	    private void SetTimespanText(int value)
         {
-		    int time_int = value / 3600000;
+		    int time_int = m_bSecondsForm ? 0 : value / 3600000;
 		    int time_mod = value % 3600000;
 
-		    int minute_int= time_mod / 60000;
+		    int minute_int= m_bSecondsForm ? 0 : time_mod / 60000;
 		    int minute_mode = time_mod % 60000;
 
 		    int second_int = 0;
