@@ -933,9 +933,8 @@ namespace DalvoTro
             }
             else
             {
-                // File.Copy without the overwrite flag throws IOException if that .fsp.tmp already
-                // exists.
-                File.Copy(Global.ProjectFolder + "\\project.fsp", Global.SingleProjectFile + ".fsp.tmp");
+                // An existing .fsp.tmp from an earlier stop is overwritten.
+                File.Copy(Global.ProjectFolder + "\\project.fsp", Global.SingleProjectFile + ".fsp.tmp", true);
             }
 
             // IsRecording is cleared only after the project is saved, so closing the form stays
