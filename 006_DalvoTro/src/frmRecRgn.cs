@@ -768,6 +768,8 @@ namespace DalvoTro
             }
 
             WinApi.SetWindowRgn(this.Handle, m_hRgn, true);
+            // The system now owns the window region and frees it when it is replaced.
+            m_hRgn = IntPtr.Zero;
         }
 
         private void ClearRgn()
@@ -1086,11 +1088,25 @@ namespace DalvoTro
             }
             if (nNewLeft < -OUTLINE_PIXEL)
             {
+                int nRight = nNewLeft + nNewWidth;
                 nNewLeft = -OUTLINE_PIXEL;
+                if (bLeftDrag)
+                {
+                    nNewWidth = nRight - nNewLeft;
+                    nNewWidth -= (nNewWidth - 2 * OUTLINE_PIXEL) % 4;
+                    nNewLeft = nRight - nNewWidth;
+                }
             }
             if (nNewTop < -OUTLINE_PIXEL)
             {
+                int nBottom = nNewTop + nNewHeight;
                 nNewTop = -OUTLINE_PIXEL;
+                if (bTopDrag)
+                {
+                    nNewHeight = nBottom - nNewTop;
+                    nNewHeight -= (nNewHeight - 2 * OUTLINE_PIXEL) % 4;
+                    nNewTop = nBottom - nNewHeight;
+                }
             }
 
             // The region is rebuilt and the settings form told only when something actually
