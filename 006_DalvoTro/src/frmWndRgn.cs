@@ -329,6 +329,8 @@ namespace DalvoTro
 
 			WinApi.CombineRgn(m_hRgn, m_hRgn, m_hCurOutRgn, 4); // RGN_DIFF
 			WinApi.SetWindowRgn(this.Handle, m_hRgn, true);
+			// The system owns the region once it is set on the window.
+			m_hRgn = IntPtr.Zero;
 		}
 		
 		/// <summary>
