@@ -24,6 +24,10 @@ namespace SydeTo
             si.cb = Marshal.SizeOf(si);
 
             WinApi.CreateProcess(null, cmd, IntPtr.Zero, IntPtr.Zero, true, NORMAL_PRIORITY_CLASS, IntPtr.Zero, null, ref si, out pi);
+            if (pi.hProcess == IntPtr.Zero)
+            {
+                return false;
+            }
 
             uint nExitCode;
             nExitCode = WinApi.STILL_ACTIVE;
@@ -45,7 +49,7 @@ namespace SydeTo
             WinApi.CloseHandle(pi.hThread);
             WinApi.CloseHandle(pi.hProcess);
 
-            // Returns false only when cancelled, whatever exit code the program returned.
+            // Returns false when the process could not be started or was cancelled, whatever exit code the program returned.
             return !m_bCancelExec;
         }
 
