@@ -129,6 +129,16 @@ public class SydeToModelTests
         // One past the last row is not a row: nothing is removed.
         Assert.False(grid.Delete(grid.Rows()));
         Assert.Equal(2, grid.Rows());
+
+        // A cut from inside the first row to the end of the second leaves nothing of the second.
+        grid.RemoveSeg(4000, 20000);
+        Assert.Equal(0, grid.GetRemoveSegLen(1));
+        grid.Undo();
+
+        // Removing the last row merges it into the first, which becomes the current row.
+        Assert.True(grid.Remove(1));
+        Assert.Equal(0, grid.m_nCurrIndex);
+        Assert.Equal("20000", grid.GetEnd(0));
     }
 
     [Fact]

@@ -701,8 +701,8 @@ namespace SydeTo
          }
          m_ListView.EndUpdate();
 
-         if (nRow == m_ListView.Items.Count)
-            nRow = m_ListView.Items.Count - 1;
+         if (nRow == m_ListView.Items.Count - 1 && nRow > 0)
+            nRow = nRow - 1;
 
          SelectedRow = nRow;
          m_nCurrIndex = nRow;
@@ -1303,7 +1303,7 @@ namespace SydeTo
                {
                   MarkSegment(SegmentStatus, SplitSeg, nTmpBeginSeg, nTmpEndSeg);
                }
-               else if (nPos <= nTmpEndSeg && nTmpEndSeg < nEnd)
+               else if (nPos <= nTmpEndSeg && nTmpEndSeg <= nEnd)
                {
                   MarkSegment(SegmentStatus, SplitSeg, nTmpBeginSeg, nTmpEndSeg);
                }
