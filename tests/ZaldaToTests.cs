@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -247,6 +248,20 @@ public class ZaldaToTests
         FsApi.GetExtendDataFromProject(ecm, back + "\\project.fsp", back + "\\cursor.gif", back + "\\photo.gif", back + "\\inteIndex.txt", back + "\\BGM.fsa", back + "\\images");
         Assert.True(File.Exists(Path.Combine(back, "BGM.fsa")));
         Assert.Contains(">BGM.fsa</sound>", File.ReadAllText(Path.Combine(back, "project.fsp")));
+
+        // ffmpeg writes "Duration: 00:00:03.00" whatever the culture, also where a comma is the decimal sign.
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            CVideoInfo info = new CVideoInfo();
+            Assert.True(info.GetInfo(m_strOpenFile, false));
+            Assert.InRange(info.DurationInSec, 3, 4);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 
 
 namespace SydeTo
@@ -332,7 +333,7 @@ namespace SydeTo
 
             if (!Int32.TryParse(strDurationArray[0], out Hour)
             || !Int32.TryParse(strDurationArray[1], out Min)
-            || !float.TryParse(strDurationArray[2], out Second))
+            || !float.TryParse(strDurationArray[2], NumberStyles.Float, CultureInfo.InvariantCulture, out Second))
                 return -1;
 
             // Seconds are rounded up. For example, "00:01:05.20" gives 0*3600 + 1*60 + 6 = 66.
