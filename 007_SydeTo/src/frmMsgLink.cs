@@ -13,6 +13,7 @@ namespace SydeTo
 
 
         bool m_bNotShowNextTime;
+        bool m_bShowNextCheckBox;
 
         private System.ComponentModel.IContainer components;
         private Label lMsg;
@@ -52,6 +53,7 @@ namespace SydeTo
             linkLabel1.Enabled = (strLink == "") ? false : true;
 
             label2.Text = strMsg;
+            m_bShowNextCheckBox = bShowNextCheckkBox;
 
             // Must run after both texts are set, because the AutoSize labels take their widths
             // from the text.
@@ -90,6 +92,11 @@ namespace SydeTo
             int max_w = label2.Width>linkLabel1.Width?label2.Width:linkLabel1.Width;
 
             lMsg.Width = max_w+REMAIN_HEIGHT;
+
+            int bottom_w = (m_bShowNextCheckBox ? chkNotShowNextTime.Width + CONTROL_PADDING : 0) +
+                           button1.Width + 2 * CONTROL_PADDING;
+            if (lMsg.Width < bottom_w)
+                lMsg.Width = bottom_w;
 
             lMsg.Height = label2.Height + CONTROL_PADDING +
                           link_h + REMAIN_HEIGHT;
