@@ -172,7 +172,7 @@ namespace SydeTo
                         int ret = FsApi.GetECTState(projFolder+"\\media.fs");
                         if (ret == 1)
                         {
-                            frmExecCmd.Start(Global.AppPath + "\\fsECT.exe", projFolder);
+                            frmExecCmd.Start(Global.AppPath + "\\fsECT.exe", "\"" + projFolder + "\"");
                             
                             if(FsApi.GetECTState(projFolder + "\\media.fs")==1)
                             {

@@ -2320,7 +2320,7 @@ namespace SydeToPPT
                     // runs. If the state is still 1 afterwards, the command gives up.
                     if (ect == 1)
                     {
-                        SydeTo.frmExecCmd.Start(SydeTo.Global.AppPath + "\\fsECT.exe", fsp_path);
+                        SydeTo.frmExecCmd.Start(SydeTo.Global.AppPath + "\\fsECT.exe", "\"" + fsp_path + "\"");
 
                         if (SydeTo.FsApi.GetECTState(fsp_path + "\\media.fs") == 1)
                         {
