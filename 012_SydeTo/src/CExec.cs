@@ -73,6 +73,9 @@ namespace SydeTo
 
                 out pi);
 
+            if (pi.hProcess == IntPtr.Zero)
+                return false;
+
 
 
             uint code = 259 /*STILL_ACTIVE*/;
