@@ -24,7 +24,7 @@ namespace SydeTo
         [DllImport("user32.dll")]
         private static extern int CallNextHookEx(IntPtr idHook, int nCode, int wParam, int lParam);
         [DllImport("kernel32.dll")]
-        private static extern IntPtr LoadLibrary(string lpFileName);
+        private static extern uint GetCurrentThreadId();
 
         public delegate int KeyHookProc(int code, int wParam, int lParam);
         KeyHookProc m_HookProc = null;
@@ -41,11 +41,10 @@ namespace SydeTo
         // hookProc will be called every time windows is sending a keyboard event. 
         public void hook() 
         {
-            IntPtr hInstance = LoadLibrary("User32");
             // The delegate is held in a field so the collector keeps it alive while the hook still
             // points to it.
             m_HookProc = new KeyHookProc(hookProc);
-            hhook = SetWindowsHookEx(WH_KEYBOARD, m_HookProc, hInstance, 0);
+            hhook = SetWindowsHookEx(WH_KEYBOARD, m_HookProc, IntPtr.Zero, GetCurrentThreadId());
         }
         // The function releases the installed keyboard hook.
         public void unhook()

@@ -1,6 +1,6 @@
-/* Stands in for kernel32.dll: version (10.0, from libntdll), disk space (statvfs), ticks, power requests, and real
-   child processes: CreateProcess starts the Windows-style command line (an .exe assembly under mono), GetExitCodeProcess
-   watches it, TerminateProcess kills it. A process handle is the child's pid. */
+/* Stands in for kernel32.dll: version (10.0, from libntdll), disk space (statvfs), ticks, the thread id, power
+   requests, and real child processes: CreateProcess starts the Windows-style command line (an .exe assembly under
+   mono), GetExitCodeProcess watches it, TerminateProcess kills it. A process handle is the child's pid. */
 #define _GNU_SOURCE
 #include <errno.h>
 #include <fcntl.h>
@@ -137,6 +137,11 @@ DWORD GetTickCount(void)
 HANDLE LoadLibrary(const char *name)
 {
     return (HANDLE)0x10000000;
+}
+
+DWORD GetCurrentThreadId(void)
+{
+    return (DWORD)gettid();
 }
 
 /* ---- processes ---- */
