@@ -1015,8 +1015,9 @@ namespace SydeTo
             framePPT.Enabled = bEnable;
 
             cmbFrameRate.Enabled = bEnable;
-            cmbAudioQuality.Enabled = bEnable && lAudioQuality.Enabled;
-            lAudioQuality.Enabled = bEnable && lAudioQuality.Enabled;            
+            bool bQualityEditable = !File.Exists(Global.SingleProjectFile) || FsApi.IsEmptyProject(Global.SingleProjectFile) != 0;
+            cmbAudioQuality.Enabled = bEnable && bQualityEditable;
+            lAudioQuality.Enabled = bEnable && bQualityEditable;            
             cmdSave.Enabled = bEnable;
             cmdCancel.Enabled = bEnable;
             chkSilentMode.Enabled = bEnable; //Just for prevent user change in silent mode checked during recording            
