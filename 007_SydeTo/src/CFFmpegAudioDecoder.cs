@@ -48,6 +48,8 @@ namespace SydeTo
             }
             catch
             {
+                m_nConvertPosInSec = -1;
+                m_bErrorReceivedFinished = true;
             }
         }
 
@@ -89,14 +91,16 @@ namespace SydeTo
 
         public void exeProcess_FFmpegDataReceived(object sender, DataReceivedEventArgs e)
         {
-            // A null line means the stream has closed; progress is forced to 100% and Stop stops
-            // waiting.
+            // A null line means the stream has closed; progress is forced to 100% unless already
+            // failed, and Stop stops waiting.
             if (string.IsNullOrEmpty(e.Data))
             {
                 m_bErrorReceivedFinished = true;
-                // This also overwrites -1, so a failure flagged earlier turns into full progress
-                // once output ends.
-                m_nConvertPosInSec = m_nDurationInSec;
+                // A failure flagged earlier (-1) is kept once output ends.
+                if (m_nConvertPosInSec >= 0)
+                {
+                    m_nConvertPosInSec = m_nDurationInSec;
+                }
                 return;
             }
             if (m_nConvertPosInSec < 0)
