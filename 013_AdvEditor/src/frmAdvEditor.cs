@@ -1770,7 +1770,7 @@ namespace AdvEditor
             lineRed.Left = nLength;
 
             // When the pointer passes the right edge, the view pages forward by one LargeChange.
-            if (lineRed.Left >= panelTrackGroup.Right)
+            if (lineRed.Left - hScrWave.Value >= panelTrackGroup.Width)
             {
                 int nNewScrollValue = hScrWave.Value + hScrWave.LargeChange;
                 if (nNewScrollValue > hScrWave.Maximum)
