@@ -622,7 +622,7 @@ namespace zaldaTo
                 while (true) {
                     strTime = sr.ReadLine();
                     if (strTime == null || strTime == "") break;
-                    int nTime = (int)(float.Parse(strTime) * 1000);
+                    int nTime = (int)(float.Parse(strTime, System.Globalization.CultureInfo.InvariantCulture) * 1000);
                     listKey.Add(nTime);
                 }
                 sr.Close();
@@ -1525,8 +1525,9 @@ namespace zaldaTo
 			int nW = 0;
 			if(txtWidth.Text != "")
 				nW = Convert.ToInt32(txtWidth.Text);
-			// Width is clamped to 240..4096; with Keep Ratio the derived height is rounded down to
-			// a multiple of 4.
+			// Width is kept to a multiple of 4 within 240..4096; with Keep Ratio the derived height
+			// is rounded down to a multiple of 4.
+			nW = nW - nW % 4;
 			nW = Math.Min(nW, 4096);
 			nW = Math.Max(nW, 240);
 
