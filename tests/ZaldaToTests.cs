@@ -228,6 +228,17 @@ public class ZaldaToTests
         string folder = ecm + ".mp3";
         Assert.Equal(new[] { "1_one.mp3", "2_two.mp3" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f));
         Assert.True(new FileInfo(Path.Combine(folder, "1_one.mp3")).Length > 0);
+
+        // Without an index there is no chapter: the export stops and removes its folder.
+        string bare = MakeProject(NewFolder());
+        Global.Fsp.IndexList.Clear();
+        Global.FspSaveInSingleProj();
+        m_msgs.Clear();
+        Run("fs2mp3", bare,
+            () => Open("frmMp3") != null && Find<Button>(Open("frmMp3"), "cmdCancel").Text == Lang.GetResource("frmCommon", "btnExit"),
+            Click("frmMp3", "cmdCancel"));
+        Assert.False(Directory.Exists(bare + ".mp3"));
+        Assert.Empty(m_msgs);
     }
 
     [Fact]

@@ -251,6 +251,10 @@ namespace zaldaTo
             string strSplit;
             double nProgress;
 
+            if (m_listIndex.Count == 0)
+            {
+                return false;
+            }
             using (StreamWriter sw = new StreamWriter(m_strMp3Folder + "\\split.txt", false, Encoding.Unicode))
             {
                 for (i = 0; i < m_listIndex.Count - 1; i++)
