@@ -181,7 +181,17 @@ namespace zaldaTo
             m_bFinish = true;
             XmlDocument xmlResult = new XmlDocument();
             xmlResult.XmlResolver = null;
-            xmlResult.LoadXml(axscip21.Response.Trim());
+            try
+            {
+                xmlResult.LoadXml(axscip21.Response.Trim());
+            }
+            catch (XmlException)
+            {
+                MessageBox.Show(this, Lang.GetResource(Name, "scipError", "") + "\n" + axscip21.Response);
+                cmdExit.Text = m_strExit;
+                Close();
+                return;
+            }
             cmdExit.Text = m_strExit;
             if (!ShowError(xmlResult))
             {

@@ -413,7 +413,17 @@ namespace zaldaTo
             // With no resolver, the parser fetches no external DTDs or entities.
             xmlResult.XmlResolver = null;
             string sResult = axscip21.YouTubeReponse.Trim();
-            xmlResult.LoadXml(sResult.Trim());
+            try
+            {
+                xmlResult.LoadXml(sResult.Trim());
+            }
+            catch (XmlException)
+            {
+                MessageBox.Show(this, SydeTo.Lang.GetResource("frmUpload", "scipError", "") + "\n" + sResult);
+                cmdExit.Text = m_strExit;
+                Close();
+                return;
+            }
             XmlNode oElt = xmlResult.DocumentElement.SelectSingleNode("errInfo");
             if (oElt != null)
             {
