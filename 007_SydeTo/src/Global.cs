@@ -1810,7 +1810,7 @@ namespace SydeTo
 
         public const string MEDIA_BAK = "\\media.fs.__";
         public const string PROJECT_BAK = "\\project.fsp.__";
-        public static string g_strCursorBackup_64099 = "";
+        public static string g_strCursorBackup = "";
 
         public static void RestoreIfBakExists(string singleProjFile, string projFolder)
         {
@@ -2114,12 +2114,7 @@ namespace SydeTo
             return ((file1byte - file2byte) == 0);
         }
 
-        public static void DoTcsuWant_64099(string strCursorFile, int nExportWidth, int nExportHeight)
-        {
-            DoDalvadexWant_64099(strCursorFile, nExportWidth, nExportHeight);
-        }
-
-        public static void DoDalvadexWant_64099(string strCursorFile, int nExportWidth, int nExportHeight)
+        public static void DoDalvadexWant(string strCursorFile, int nExportWidth, int nExportHeight)
         {
             // Only exports of at least 1920x1080 swap the cursor, and only when it is still the
             // template default.
@@ -2136,20 +2131,20 @@ namespace SydeTo
 
             if (FileCompare(strCursorFile, strCursorDefault))
             {
-                g_strCursorBackup_64099 = strCursorFile + ".bak";
-                System.IO.File.Copy(strCursorFile, g_strCursorBackup_64099, true);
+                g_strCursorBackup = strCursorFile + ".bak";
+                System.IO.File.Copy(strCursorFile, g_strCursorBackup, true);
                 System.IO.File.Copy(AppPath + "\\res\\image\\cursor_big.gif", strCursorFile, true);
             }
         }
 
-        public static void DoRecoverCursor_64099(string strCursorFile)
+        public static void DoRecoverCursor(string strCursorFile)
         {
-            if (System.IO.File.Exists(g_strCursorBackup_64099))
+            if (System.IO.File.Exists(g_strCursorBackup))
             {
-                System.IO.File.Copy(g_strCursorBackup_64099, strCursorFile, true);
-                System.IO.File.Delete(g_strCursorBackup_64099);
+                System.IO.File.Copy(g_strCursorBackup, strCursorFile, true);
+                System.IO.File.Delete(g_strCursorBackup);
             }
-            g_strCursorBackup_64099 = "";
+            g_strCursorBackup = "";
         }
 
         public static void CopyTemplate()

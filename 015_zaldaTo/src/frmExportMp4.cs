@@ -1258,7 +1258,7 @@ namespace zaldaTo
                 SetCustomBitrate(Convert.ToInt32(TxtCustomBitrate.Text));
             }
 
-            Global.DoTcsuWant_64099(Global.ProjectFolder + "\\icons\\cursor.gif", m_nFsWidth, m_nFsHeight);
+            Global.DoDalvadexWant(Global.ProjectFolder + "\\icons\\cursor.gif", m_nFsWidth, m_nFsHeight);
             FsApi.SetLanguageInFsOptimize(Lang.GetResource("frmCommon", "lang", ""));
             int nValue = 5;
 
@@ -1317,9 +1317,9 @@ namespace zaldaTo
                 }
             }
 
-            // Runs whatever the outcome, pairing with the DoTcsuWant_64099 call made before
+            // Runs whatever the outcome, pairing with the DoDalvadexWant call made before
             // fs2mp4.
-            Global.DoRecoverCursor_64099(Global.ProjectFolder + "\\icons\\cursor.gif");
+            Global.DoRecoverCursor(Global.ProjectFolder + "\\icons\\cursor.gif");
 
             //
             // To check if there's error in fs2mp4

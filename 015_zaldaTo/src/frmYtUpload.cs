@@ -547,9 +547,9 @@ namespace zaldaTo
 
             var fFsp = SydeTo.Global.Fsp;
 
-            // Every return after this call restores the cursor with DoRecoverCursor_64099 on the
+            // Every return after this call restores the cursor with DoRecoverCursor on the
             // same path.
-            SydeTo.Global.DoTcsuWant_64099(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif", nWidth, nHeight);
+            SydeTo.Global.DoDalvadexWant(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif", nWidth, nHeight);
             SydeTo.FsApi.SetLanguageInFsOptimize(SydeTo.Lang.GetResource("frmCommon", "lang", ""));
             int nQuality = 5;
             SydeTo.FsApi.fs2mp4(SydeTo.Global.SingleProjectFile, SydeTo.Global.ProjectFolder, m_strMp4Folder,
@@ -568,7 +568,7 @@ namespace zaldaTo
                 if (nExecStatus == -2)
                 {
                     MessageBox.Show(this, SydeTo.Lang.GetResource(Name, "msgConversionError", "Conversion error!"));
-                    SydeTo.Global.DoRecoverCursor_64099(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif");
+                    SydeTo.Global.DoRecoverCursor(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif");
                     return false;
                 }
                 // Status is a position within nTotal. For example, 450 of 900 gives 50%. -2 means
@@ -583,7 +583,7 @@ namespace zaldaTo
                 {
                     SydeTo.FsApi.stopFs2mp4();
                     MessageBox.Show(this, SydeTo.Lang.GetResource(Name, "msgCancel", "Upload has been canceled!"));
-                    SydeTo.Global.DoRecoverCursor_64099(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif");
+                    SydeTo.Global.DoRecoverCursor(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif");
                     return false;
                 }
 
@@ -592,7 +592,7 @@ namespace zaldaTo
                 if (nExecStatus == -1)
                     break;
             }
-            SydeTo.Global.DoRecoverCursor_64099(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif");
+            SydeTo.Global.DoRecoverCursor(SydeTo.Global.ProjectFolder + "\\icons\\cursor.gif");
             lStatus.Text = SydeTo.Lang.GetResource(Name, "msgConversionComplete", "Conversion complete!") + " ...(100%)";
 
             return true;
