@@ -463,8 +463,8 @@ public class DalvoTroTests
         Assert.False(Global.IsOnOneDriveOrNetWork(Path.Combine(Path.GetTempPath(), "lesson.ecm")));
 
         FsRegistry.SaveSetting("configure", "CheckDriveType_SuggestMove", "1");
-        seen = Answering(DialogResult.No, delegate { Assert.False(Global.CheckDriveType_TcsuSpecialForMacVer("Q:\\lesson.ecm")); });
+        seen = Answering(DialogResult.No, delegate { Assert.False(Global.CheckDriveType_DalvadexSpecialForMacVer("Q:\\lesson.ecm")); });
         Assert.Equal("frmMsgBox", seen.Single().Split(':')[0]);
-        Assert.True(Global.CheckDriveType_TcsuSpecialForMacVer(Path.Combine(Path.GetTempPath(), "lesson.ecm")));
+        Assert.True(Global.CheckDriveType_DalvadexSpecialForMacVer(Path.Combine(Path.GetTempPath(), "lesson.ecm")));
     }
 }

@@ -56,7 +56,7 @@ namespace DalvoTro
                 if (Global.IsOnOneDriveOrNetWork(args[0]))
                     return;
 
-                if (!Global.CheckDriveType_TcsuSpecialForMacVer(args[0])) 
+                if (!Global.CheckDriveType_DalvadexSpecialForMacVer(args[0])) 
                     return;
                
                 if (!Project.OpenProject(args[0]))

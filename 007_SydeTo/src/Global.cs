@@ -624,11 +624,6 @@ namespace SydeTo
             return true;
         }
 
-        public static bool CheckDriveType_TcsuSpecialForMacVer(string projFolder)
-        {
-            return CheckDriveType_DalvadexSpecialForMacVer(projFolder);
-        }
-
         public static bool CheckDriveType_DalvadexSpecialForMacVer(string projFolder)
         {
             bool isOk = true;

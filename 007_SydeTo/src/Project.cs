@@ -52,7 +52,7 @@ namespace SydeTo
             if(Global.IsOnOneDriveOrNetWork(strNew))
                 return false;
 
-            if (!Global.CheckDriveType_TcsuSpecialForMacVer(strNew))
+            if (!Global.CheckDriveType_DalvadexSpecialForMacVer(strNew))
                 return false;
 
             // A path that does not exist yet makes OpenProject create an empty project there.

@@ -373,7 +373,7 @@ namespace SydeTo
                 return;
             }
 
-            if (Global.Caller == "fseditor" && Global.CheckDriveType_TcsuSpecialForMacVer(newProj) == false)
+            if (Global.Caller == "fseditor" && Global.CheckDriveType_DalvadexSpecialForMacVer(newProj) == false)
             {
                 return;
             }

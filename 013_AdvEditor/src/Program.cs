@@ -43,7 +43,7 @@ namespace AdvEditor
     		  bool IsCancel = false;
     		  Global.InitProjectFolder(false, ref IsCancel);
     	  }
-    	  if (! Global.CheckDriveType_TcsuSpecialForMacVer(Global.SingleProjectFile)) return;
+    	  if (! Global.CheckDriveType_DalvadexSpecialForMacVer(Global.SingleProjectFile)) return;
     	  // The editor opens only if the project file passes the check; otherwise Main returns and
     	  // the app ends.
     	  if (Global.VerifyFile(Global.SingleProjectFile, false)) Application.Run(new frmAdvEditor());
